@@ -3,7 +3,6 @@ using shapi;
 using System.Collections;
 using Fleck;
 using seltetor.common;
-using seltetor.switchapi;
 
 namespace seltetor {
     /// <summary>
@@ -607,7 +606,7 @@ namespace seltetor {
                     object r = seltetor.cti.qsDB.query(sql);
                     if (r != null)
                     {
-                        string s = r.ToString().Trim();
+                        string s = ((object[])r)[0].ToString().Trim();
                         if (s.Length > 0)
                         {
                             // The trimmed query result is compared with each member's extension.

@@ -129,7 +129,7 @@ namespace seltetor
                 // The new number is also copied to the live channel found by CfgType and ThIndex,
                 // so set those two first. If no live channel matches, only this object changes.
                 ext = value;
-                qs.cti.acd.CHAll CurrentCall = qs.cti.acd.CHAll.getCH(this.CfgType, this.ThIndex);
+                CHAll CurrentCall = CHAll.getCH(this.CfgType, this.ThIndex);
                 if (CurrentCall != null)
                 {
                     CurrentCall.linenumber = ext;

@@ -142,10 +142,10 @@ namespace seltetor
         {
             int thIndex =-1;
             String chNum = "";
-            qs.cti.acd.CHAll ch = null;
+            CHAll ch = null;
             if (chindex >= 0)
             {
-                ch = qs.cti.acd.CHAll.ch[chindex];
+                ch = CHAll.ch[chindex];
                 thIndex = ch.thindex;
                 chNum = ch.linenumber;
             }

@@ -30,7 +30,7 @@ namespace seltetor
                 // The number is also copied to the live channel for CfgType and ThIndex, so set
                 // those first; without a live channel only this object changes.
                 ext = value;
-                qs.cti.acd.CHAll CurrentCall = qs.cti.acd.CHAll.getCH(this.CfgType, this.ThIndex);
+                CHAll CurrentCall = CHAll.getCH(this.CfgType, this.ThIndex);
                 if (CurrentCall != null)
                 {
                     CurrentCall.linenumber = ext;

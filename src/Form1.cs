@@ -8,7 +8,6 @@ using seltetor.common;
 using seltetor.pub;
 using seltetor.cti;
 using System.Reflection;
-using qs.util;
 using System.Xml.Serialization;
 
 namespace seltetor

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Forms;
-using QS.Fast_Control;
-using QSDataAnalyze;
 using seltetor;
 
 namespace seltetor

@@ -144,7 +144,7 @@ namespace seltetor.cti
                     // Other results keep collecting.
                     if (ishave == 1 || (ishave == 3 && s.Equals("#")))
                     {
-                        if (cor.Eort == EConfigOutRouteEOR.直接外呼线路路由0)
+                        if (cor.Eort == EOutRouteFun.直接外呼线路路由0)
                         {
                             // The flash digits are replaced by the number the route actually
                             // dials.
@@ -238,7 +238,7 @@ namespace seltetor.cti
             }
             else if (cor != null && (ishave == 1 || (ishave == 3 && s.Equals("#"))))
             {
-                if (cor.Eort == EConfigOutRouteEOR.直接外呼线路路由0)
+                if (cor.Eort == EOutRouteFun.直接外呼线路路由0)
                 {
                     ch.CalledId = cor.getTel(ch.DTMF);
                     // A blacklisted number plays "blacktel" and is never dialed.

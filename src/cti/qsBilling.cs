@@ -224,7 +224,7 @@ namespace seltetor.cti
             {
                 string safeTel = tel == null ? "" : tel.Replace("'", "''");
                 string sql = "select guestlevel from guest where tel1='" + safeTel + "' or tel2='" + safeTel + "'";
-                object[] objs = seltetor.modellib.qsDB.query(sql);
+                object[] objs = seltetor.cti.qsDB.query(sql);
                 if (objs != null && objs.Length > 0 && objs[0].ToString().Equals("9")) //9黑名单
                 {
                     return true;

@@ -1,11 +1,6 @@
 using System;
 using shapi;
 using seltetor.common;
-using seltetor.servicemanage;
-using seltetor.data;
-using seltetor.voicelog;
-using seltetor.service;
-using qs.exceptions;
 using qs.com;
 using seltetor.pbx;
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using qs;
-using qs.com.com;
 
 namespace seltetor.set
 {

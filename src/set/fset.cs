@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace seltetor.set
+{
+    /// <summary>
+    /// Settings dialog (placeholder until its issue lands).
+    /// </summary>
+    public class fset : Form
+    {
+    }
+}

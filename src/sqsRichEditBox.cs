@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace seltetor
+{
+    /// <summary>
+    /// The flow editor's code box.
+    /// </summary>
+    public class sqsRichEditBox : RichTextBox
+    {
+    }
+}
