@@ -1428,7 +1428,7 @@ namespace seltetor
                 {
                     return;
                 }
-                string tempfilepath = "record\\" + index.ToString() + "_temp.wav";
+                string tempfilepath = System.IO.Path.Combine("record", index.ToString() + "_temp.wav");
                 // With no called number the dialled DTMF digits are used and written back into
                 // ch.CalledId.
                 if (ch.CalledId.Equals(""))

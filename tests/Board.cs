@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using shapi;
 using Xunit;
@@ -12,9 +13,79 @@ namespace seltetor.tests
     /// </summary>
     public static class Board
     {
+        private static StringWriter output = new StringWriter();
+
+        /// <summary>What the board stand-in printed since the last call.</summary>
+        public static string Output()
+        {
+            lock (output)
+            {
+                string s = output.ToString();
+                output.GetStringBuilder().Length = 0;
+                return s;
+            }
+        }
+
+        /// <summary>
+        /// The calls issue's setup: seats 0-3 with extensions 200-203 (Record and Showtel on), trunks
+        /// 4-5 in trunk group 1, recording line 6 (600); out route 9 to group 1, direct, 5 digits;
+        /// user group 8000 with 202 and 203 (轮转); in-route 88001234 to 8000; RingSecond 30.
+        /// </summary>
+        public static Config Scenario()
+        {
+            Config c = new Config();
+            Program.config = c;
+            c.RingSecond = 30;
+            c.record.SaveDisc = Path.Combine(Path.GetTempPath(), "seltetor-save") + "/";
+            Directory.CreateDirectory("record");
+            for (int i = 0; i < 4; i++)
+            {
+                ConfigUserCh u = new ConfigUserCh();
+                Line(u, EConfigChType.座席, i, i, EChType.坐席通道);
+                u.Ext = (200 + i).ToString();
+                c.user.UserChList.Add(u);
+            }
+            ConfigTruncGroup g = new ConfigTruncGroup("1");
+            c.trunc.TruncGroupList.Add(g);
+            for (int i = 0; i < 2; i++)
+            {
+                ConfigTruncCh t = new ConfigTruncCh();
+                Line(t, EConfigChType.中继, i, 4 + i, EChType.模拟中继);
+                t.Ext = (400 + i).ToString();
+                c.trunc.TruncChList.Add(t);
+                g.TruncChList.Add(t);
+            }
+            ConfigRecordCh r = new ConfigRecordCh();
+            Line(r, EConfigChType.录音, 0, 6, EChType.模拟录音);
+            r.Ext = "600";
+            c.record.RecordChList.Add(r);
+            ConfigOutRoute route = new ConfigOutRoute("9");
+            route.TruncGroup = "1";
+            route.MinNumber = 5;
+            c.trunc.OutRouteList.Add(route);
+            ConfigUserGroup ug = new ConfigUserGroup("8000");
+            ug.UserChList.Add(c.user.UserChList[2]);
+            ug.UserChList.Add(c.user.UserChList[3]);
+            c.trunc.UserGroupList.Add(ug);
+            ConfigInRoute ir = new ConfigInRoute("88001234");
+            ir.Ingroup = "8000";
+            c.trunc.InRouteList.Add(ir);
+            return c;
+        }
+
+        private static void Line(ConfigCh ch, EConfigChType type, int thindex, int chindex, EChType chtype)
+        {
+            ch.setCfgType(type);
+            ch.setThIndex(thindex);
+            ch.setChIndex(chindex);
+            ch.setChType(chtype);
+        }
+
         public static Form1 Start(Config config = null)
         {
             Environment.SetEnvironmentVariable("SHCTI_CHANNELS", "2,2,2,2,0,0,3");
+            Console.SetOut(TextWriter.Synchronized(output));
+            Output();
             Program.config = config ?? new Config();
             Form1 form = new Form1();
             form.Show();

@@ -90,7 +90,7 @@ namespace seltetor.cti
                 Caller.flashDTMF = tempDTMF;
                 if (called != null)
                 {
-                    if (CHAll.ch[called.ChIndex].chstate == shapi.ChState.S_CALL_PENDING 
+                    if (CHAll.ch[called.ChIndex].chstate == shapi.ChState.S_CALL_STANDBY 
                         && TransferExt(CHAll.ch[Caller.connectCh], Caller, CHAll.ch[called.ChIndex]) > -1)
                     {
                         QsCti.ClertRingTone(nReference, false);
@@ -215,9 +215,9 @@ namespace seltetor.cti
 
             if (called != null)
             {
-                // Only an idle (S_CALL_PENDING) extension is rung. A busy target or a failed ring
+                // Only an idle (S_CALL_STANDBY) extension is rung. A busy target or a failed ring
                 // gives tone 1.
-                if (CHAll.ch[called.ChIndex].chstate!= shapi.ChState.S_CALL_PENDING || CallExtStart(ch, CHAll.ch[called.ChIndex]) == -1)
+                if (CHAll.ch[called.ChIndex].chstate!= shapi.ChState.S_CALL_STANDBY || CallExtStart(ch, CHAll.ch[called.ChIndex]) == -1)
                 {
                     QsCti.StopSendTone(ch.chindex);
                     QsCti.SendTone1(ch.chindex);
@@ -502,7 +502,9 @@ namespace seltetor.cti
                                 }
                             }
                         }
-                        else if (connected.cfgtype == EConfigChType.中继 && connected.chstate != shapi.ChState.S_CALL_PENDING)
+                        // A trunk gets busy tone only while it is still linked to this line: one
+                        // that hung up and was cleared already is idle and is not picked up again.
+                        else if (connected.cfgtype == EConfigChType.中继 && connected.chstate != shapi.ChState.S_CALL_PENDING && connected.connectCh == chindex)
                             qsTrunc.sendbusy(connected.chindex);
                     }
                     if (ch.cfgtype == EConfigChType.中继)     // 中继计费挂断
@@ -549,6 +551,8 @@ namespace seltetor.cti
                         else
                            ch.chstate = (shapi.ChState)Enum.ToObject(typeof(shapi.ChState), shapi.SsmApi.SsmGetChState(ch.chindex));
                     }
+                    else
+                        ch.chstate = shapi.ChState.S_CALL_STANDBY;   // 话机控制: the phone is on hook, the line is idle again
                     QsCti.ClertRingTone(chindex,true);
                     int ret = shapi.SsmApi.SsmClearChBusLink(chindex);
                     if (ret == -1)
@@ -654,7 +658,7 @@ namespace seltetor.cti
                     cTaskWork cwork = (cTaskWork)workCH[i];
                     // Each idle line takes the head task. A task is removed only when AutoCallOut
                     // succeeds, so a failed number is retried on the next pass.
-                    if ( CHAll.ch[cwork.lineId].chstate==shapi.ChState.S_CALL_PENDING) //状态空闲
+                    if ( CHAll.ch[cwork.lineId].chstate==shapi.ChState.S_CALL_STANDBY) //状态空闲
                     {
                         cTaskTel task = (cTaskTel)taskList[0];
                         if (qsTrunc.AutoCallOut(cwork.lineId, outcode, task.tel, task.scriptname))

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using shapi;
+using Xunit;
+
+namespace seltetor.tests
+{
+    public class CallTests : IDisposable
+    {
+        private readonly Form1 form;
+
+        public CallTests()
+        {
+            form = Board.Start(Board.Scenario());
+        }
+
+        public void Dispose()
+        {
+            Board.Close(form);
+        }
+
+        private static ChState State(int line) { return CHAll.ch[line].chstate; }
+
+        [Fact]
+        public void InternalCallRingsTalksRecordsAndLeavesBothLinesIdleTwice()
+        {
+            for (int run = 0; run < 2; run++)
+            {
+                Board.Drive("24 0 5");
+                Assert.Contains("board: SsmSendTone 0 0 = 0", Board.Output());
+                Board.Drive("dtmf 0 201");
+                string o = Board.Output();
+                Assert.Contains("board: SsmStartRingWithCIDStr 1 200 = 0", o);
+                Assert.Contains("board: SsmSendTone 0 2 = 0", o);
+                Board.Drive("24 1 5");
+                o = Board.Output();
+                Assert.Contains("board: SsmTalkWith 1 0 = 0", o);
+                Assert.Contains("board: SsmRecToFile 0 record\\0_temp.wav = 0", o);
+                Board.Drive("24 0 6");
+                Assert.Contains("board: SsmSendTone 1 3 = 0", Board.Output());
+                Board.Drive("24 1 6");
+                Assert.Equal(ChState.S_CALL_STANDBY, State(0));
+                Assert.Equal(ChState.S_CALL_STANDBY, State(1));
+                Assert.Equal("空闲", CHAll.toCn(State(1)));
+            }
+            string day = Path.Combine(Program.config.record.SaveDisc, "record", DateTime.Now.ToString("yyyyMM"), DateTime.Now.ToString("dd"));
+            Assert.Contains(Directory.GetFiles(day), f => f.EndsWith("-200-201.wav"));
+        }
+    
+
+        [Fact]
+        public void BusyUnknownAndHashAloneGiveBusyTone()
+        {
+            Board.Drive("24 1 5", "24 0 5", "dtmf 0 201");
+            Assert.Contains("board: SsmSendTone 0 1 = 0", Board.Output());
+            Board.Drive("24 0 6", "24 2 5", "dtmf 2 299#");
+            Assert.Contains("board: SsmSendTone 2 1 = 0", Board.Output());
+            Board.Drive("24 2 6", "24 3 5", "dtmf 3 #");
+            Assert.Contains("board: SsmSendTone 3 1 = 0", Board.Output());
+        }
+
+        [Fact]
+        public void GroupCallRotatesOverIdleMembersAndIsBusyWhenAllAre()
+        {
+            Board.Drive("24 0 5", "dtmf 0 8000");
+            Assert.Contains("board: SsmStartRingWithCIDStr 3 200 = 0", Board.Output());
+            Board.Drive("24 3 5", "24 0 6", "24 3 6", "24 0 5", "dtmf 0 8000");
+            Assert.Contains("board: SsmStartRingWithCIDStr 2 200 = 0", Board.Output());
+            Board.Drive("24 2 5", "24 3 5", "24 1 5", "dtmf 1 8000");
+            string o = Board.Output();
+            Assert.DoesNotContain("SsmStartRingWithCIDStr", o);
+            Assert.Contains("board: SsmSendTone 1 1 = 0", o);
+        }
+
+        [Fact]
+        public void OutgoingCallTakesATrunkAndReleasesItTwice()
+        {
+            for (int run = 0; run < 2; run++)
+            {
+                Board.Drive("24 0 5", "dtmf 0 955501#");
+                string o = Board.Output();
+                Assert.Contains("board: SsmPickup 4 = 0", o);
+                Assert.Contains("board: SsmAutoDial 4 55501 = 0", o);
+                Assert.Contains("board: SsmTalkWith 4 0 = 0", o);
+                Board.Drive("24 4 3");
+                Assert.Equal(ChState.S_CALL_TALKING, State(0));
+                Board.Drive("24 0 6");
+                Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY));
+                Assert.Contains("board: SsmHangup 4 = 0", Board.Output());
+            }
+            Board.Drive("24 1 5", "dtmf 1 955501#", "24 2 5", "dtmf 2 955502#", "24 0 5", "dtmf 0 955503#");
+            Assert.Contains("board: SsmSendTone 0 1 = 0", Board.Output());
+        }
+
+        [Fact]
+        public void IncomingCallRingsAMemberTalksAndEndsWithBothLinesIdleTwice()
+        {
+            for (int run = 0; run < 2; run++)
+            {
+                Board.Drive("cid 4 13800138000", "dnis 4 88001234", "24 4 2");
+                int member = CHAll.ch[4].connectCh;
+                Assert.Contains(member, new[] { 2, 3 });
+                string o = Board.Output();
+                Assert.Contains("board: SsmStartRingWithCIDStr " + member + " 13800138000 = 0", o);
+                Assert.Contains("board: SsmSendTone 4 2 = 0", o);
+                Board.Drive("24 " + member + " 5");
+                o = Board.Output();
+                Assert.Contains("board: SsmTalkWith " + member + " 4 = 0", o);
+                Assert.Contains("board: SsmRecToFile " + member, o);
+                Board.Drive("24 4 7");
+                Assert.Contains("board: SsmSendTone " + member + " 3 = 0", Board.Output());
+                Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY));
+                Board.Drive("24 " + member + " 6");
+                Assert.DoesNotContain("SsmPickup 4", Board.Output());
+                Assert.Equal(ChState.S_CALL_STANDBY, State(member));
+            }
+        }
+
+        [Fact]
+        public void UnansweredOrUnservedIncomingCallReleasesTheTrunk()
+        {
+            Program.config.RingSecond = 1;
+            Board.Drive("cid 4 13800138000", "dnis 4 88001234", "24 4 2");
+            int member = CHAll.ch[4].connectCh;
+            Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY && State(member) == ChState.S_CALL_STANDBY));
+            Assert.Contains("board: SsmStopRing " + member, Board.Output());
+            Board.Drive("24 2 5", "24 3 5", "cid 5 13800138000", "dnis 5 88001234", "24 5 2");
+            Assert.Contains("board: SsmSendTone 5 1 = 0", Board.Output());
+            Assert.True(Board.Pump(form, () => State(5) == ChState.S_CALL_STANDBY));
+        }
+
+        [Fact]
+        public void FlashTransferToAnExtensionBackOnBusyAndOutThroughATrunk()
+        {
+            Board.Drive("cid 4 13800138000", "dnis 4 88001234", "24 4 2");
+            int member = CHAll.ch[4].connectCh;
+            Board.Drive("24 " + member + " 5", "35 " + member + " 1");
+            Assert.Contains("board: SsmSendTone " + member + " 0 = 0", Board.Output());
+            Board.Drive("dtmf " + member + " 201");
+            Assert.Contains("board: SsmStartRingWithCIDStr 1 13800138000 = 0", Board.Output());
+            Board.Drive("24 1 5");
+            Assert.Contains("board: SsmTalkWith 1 4 = 0", Board.Output());
+            Board.Drive("24 " + member + " 6");
+            Assert.Equal(ChState.S_CALL_STANDBY, State(member));
+
+            Board.Drive("24 0 5", "35 1 1", "dtmf 1 200");
+            Assert.Contains("board: SsmTalkWith 4 1 = 0", Board.Output());
+
+            Board.Drive("35 1 1", "dtmf 1 955501#");
+            string o = Board.Output();
+            Assert.Contains("board: SsmAutoDial 5 55501 = 0", o);
+            Assert.Contains("board: SsmSendTone 1 3 = 0", o);
+            Board.Drive("24 5 3");
+            Assert.Contains("board: SsmTalkWith 5 4 = 0", Board.Output());
+        }
+
+        [Fact]
+        public void RecordingLineSavesIncomingAndDialledCalls()
+        {
+            string day = Path.Combine(Program.config.record.SaveDisc, "record", DateTime.Now.ToString("yyyyMM"), DateTime.Now.ToString("dd"));
+            Board.Drive("cid 6 13900000000", "24 6 2", "24 6 3", "24 6 7");
+            Assert.Contains(Directory.GetFiles(day), f => f.EndsWith("-600-13900000000.wav"));
+            Board.Drive("24 6 1", "dtmf 6 55501", "24 6 7");
+            Assert.Contains(Directory.GetFiles(day), f => f.EndsWith("-600-55501.wav"));
+        }
+}
+}
