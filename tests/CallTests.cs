@@ -1,6 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using shapi;
 using Xunit;
 
@@ -163,6 +169,72 @@ namespace seltetor.tests
             Assert.Contains(Directory.GetFiles(day), f => f.EndsWith("-600-13900000000.wav"));
             Board.Drive("24 6 1", "dtmf 6 55501", "24 6 7");
             Assert.Contains(Directory.GetFiles(day), f => f.EndsWith("-600-55501.wav"));
+        }
+
+
+        private void Click(string button)
+        {
+            Button b = (Button)form.Controls.Find(button, true)[0];
+            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { EventArgs.Empty });
+        }
+
+        private void Select(int line)
+        {
+            ListView list = (ListView)form.Controls.Find("listView1", true)[0];
+            Assert.True(Board.Pump(form, () => list.Items.Count == 7));
+            list.Items[line].Selected = true;
+        }
+
+        [Fact]
+        public void MainWindowLineOperationsActOnTheSelectedLine()
+        {
+            Board.Drive("24 0 5");
+            Select(0);
+            form.Controls.Find("tmcalltel", true)[0].Text = "201";
+            Click("bmautodial");
+            Assert.Contains("board: SsmStartRingWithCIDStr 1 200 = 0", Board.Output());
+            form.Controls.Find("textBox2", true)[0].Text = "hello";
+            Click("button1");
+            Click("bmstopplay");
+            string o = Board.Output();
+            Assert.Contains("board: PlayText 0 hello = 0", o);
+            Assert.Contains("board: SsmStopPlay 0 = 0", o);
+            ListView list = (ListView)form.Controls.Find("listView1", true)[0];
+            Assert.True(Board.Pump(form, () => list.Items[1].SubItems[2].Text.StartsWith("振铃") && list.Items[1].SubItems[1].Text == "201"));
+            Assert.Equal("CI", list.Items[1].SubItems[4].Text);
+            Select(1);
+            Click("bmreset");
+            Assert.Equal(-1, CHAll.ch[1].connectCh);
+            Assert.Contains("board: SsmStopRing 1", Board.Output());
+        }
+
+        [Fact]
+        public void BillingLineGoesOutWhenAListenerAppears()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Program.config.BPort = port;
+            Board.Drive("24 0 5", "dtmf 0 955501#", "24 4 3", "24 0 6");
+            Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY));
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            try
+            {
+                Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+                Assert.True(accept.Wait(40000));
+                StreamReader r = new StreamReader(accept.Result.GetStream(), Encoding.UTF8);
+                Assert.StartsWith("日期,时间,响铃时长,通话时长,主叫号码", r.ReadLine());
+                string line;
+                while (!(line = r.ReadLine()).Contains(",55501,")) { }
+                string[] f = line.Split(',');
+                Assert.Equal(new[] { "200", "0", "55501", "4", "CO", "O" }, f.Skip(4).Take(6).ToArray());
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 }
 }
