@@ -70,6 +70,11 @@ namespace seltetor {
             return "通道:" + chindex + "; 状态:" + chstate + "; 方向:" + flag + "; 号码:" + CalledId + "; 组:" + groupname + "; 落地码:" + outCode + "; 对方通道:" + connectCh;
         }
 
+        // The names the flow template reads: Info.Ext, Info.OutCode and Info.Tel.
+        public string Ext { get { return linenumber; } }
+        public string OutCode { get { return outCode; } }
+        public string Tel { get { return CalledId; } }
+
         /// <summary>
         /// Only the per-call tables are cleared. This channel's global tables are kept.
         /// </summary>

@@ -948,7 +948,7 @@ namespace seltetor
         /// <param name="chindex"></param>
         /// <param name="file"></param>
         /// <returns></returns>
-        private static int StartRecord(int chindex, string file)
+        internal static int StartRecord(int chindex, string file)
         {
             // bRecord is set whatever SsmRecToFile returns.
             CHAll.ch[chindex].bRecord = true;
@@ -966,7 +966,7 @@ namespace seltetor
         /// </summary>
         /// <param name="chindex"></param>
         /// <returns></returns>
-        private static int StopRecord(int chindex)
+        internal static int StopRecord(int chindex)
         {
             CHAll.ch[chindex].bRecord = false;
             return SsmApi.SsmStopRecToFile(chindex);

@@ -87,6 +87,12 @@ namespace seltetor.tests
             Console.SetOut(TextWriter.Synchronized(output));
             Output();
             Program.config = config ?? new Config();
+            // The program's folder is the test host's: the prompts go there as the build puts
+            // them beside the program.
+            string voice = Path.Combine(Application.StartupPath, "voice");
+            Directory.CreateDirectory(voice);
+            foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "voice")))
+                File.Copy(f, Path.Combine(voice, Path.GetFileName(f)), true);
             Form1 form = new Form1();
             form.Show();
             Pump(form, () => form.qscti != null);

@@ -142,7 +142,9 @@ namespace seltetor.tests
             Board.Drive("cid 4 13800138000", "dnis 4 88001234", "24 4 2");
             int member = CHAll.ch[4].connectCh;
             Board.Drive("24 " + member + " 5", "35 " + member + " 1");
-            Assert.Contains("board: SsmSendTone " + member + " 0 = 0", Board.Output());
+            string o = Board.Output();
+            Assert.Contains("board: SsmSendTone " + member + " 0 = 0", o);
+            Assert.Matches("board: SsmPlayFile 4 .*voice/wait.wav = 0", o);
             Board.Drive("dtmf " + member + " 201");
             Assert.Contains("board: SsmStartRingWithCIDStr 1 13800138000 = 0", Board.Output());
             Board.Drive("24 1 5");
@@ -151,10 +153,12 @@ namespace seltetor.tests
             Assert.Equal(ChState.S_CALL_STANDBY, State(member));
 
             Board.Drive("24 0 5", "35 1 1", "dtmf 1 200");
-            Assert.Contains("board: SsmTalkWith 4 1 = 0", Board.Output());
+            o = Board.Output();
+            Assert.Contains("board: SsmTalkWith 4 1 = 0", o);
+            Assert.Matches("board: SsmPlayFile 1 .*voice/transfailed.wav = 0", o);
 
             Board.Drive("35 1 1", "dtmf 1 955501#");
-            string o = Board.Output();
+            o = Board.Output();
             Assert.Contains("board: SsmAutoDial 5 55501 = 0", o);
             Assert.Contains("board: SsmSendTone 1 3 = 0", o);
             Board.Drive("24 5 3");
@@ -196,7 +200,9 @@ namespace seltetor.tests
             form.Controls.Find("textBox2", true)[0].Text = "hello";
             Click("button1");
             Click("bmstopplay");
+            Click("bmplay");
             string o = Board.Output();
+            Assert.Matches("board: SsmPlayFile 0 .*voice/transfailed.wav = 0", o);
             Assert.Contains("board: PlayText 0 hello = 0", o);
             Assert.Contains("board: SsmStopPlay 0 = 0", o);
             ListView list = (ListView)form.Controls.Find("listView1", true)[0];

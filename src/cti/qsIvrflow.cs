@@ -1,7 +1,12 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using seltetor.common;
+
 namespace seltetor.cti
 {
     /// <summary>
-    /// Runs a channel's IVR flow for an event (placeholder until the IVR issue lands).
+    /// Runs a channel's IVR flow (ivr\&lt;flow&gt;.py beside the program) for an event.
     /// </summary>
     public class qsIvrflow
     {
@@ -21,9 +26,34 @@ namespace seltetor.cti
             return exec(chindex, (int)eventType);
         }
 
+        /// <summary>
+        /// The flow is the channel's IvrScriptName, else its group's IvrFlowName. Returns the
+        /// flow's Info.IvrResult, or -1 when no flow takes the event or the flow fails.
+        /// </summary>
         public static int exec(int chindex, int eventType)
         {
-            return -1;
+            CHAll ch = CHAll.ch[chindex];
+            string name = ch.IvrScriptName;
+            if (name.Length == 0)
+            {
+                ConfigUserGroup g = CHAll.getUserGroup(ch.groupname);
+                if (g != null) name = g.IvrFlowName;
+            }
+            if (name.Length == 0 || name.Equals("空") || Program.config.ivr.getivr(name) == null) return -1;
+            string file = Path.Combine(Path.Combine(Application.StartupPath, "ivr"), name + ".py");
+            if (!File.Exists(file)) return -1;
+            ch.EventType = eventType;
+            ch.IvrScriptName = name;
+            try
+            {
+                qsPyhon.Execute(name, File.ReadAllText(file), ch);
+                return ch.IvrResult;
+            }
+            catch (Exception e)
+            {
+                CShowLog.msg("通道:" + chindex + "; 流程错误 " + name + ": " + e.Message, EConfigLogLevel.必须4);
+                return -1;
+            }
         }
     }
 }

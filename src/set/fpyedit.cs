@@ -23,8 +23,8 @@ namespace seltetor.set
         public void set(string s)
         {
             this.flowname = s;
-            string path = Application.StartupPath + "\\ivr";
-            this.filename = path + "\\" + s + ".py";
+            string path = Path.Combine(Application.StartupPath, "ivr");
+            this.filename = Path.Combine(path, s + ".py");
             this.Text = "语音流程  " + this.filename;
             if (!Directory.Exists(path))
             {
