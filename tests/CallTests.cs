@@ -222,7 +222,7 @@ namespace seltetor.tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Program.config.BPort = port;
-            Board.Drive("24 0 5", "dtmf 0 955501#", "24 4 3", "24 0 6");
+            Board.Drive("24 0 5", "dtmf 0 955577#", "24 4 3", "24 0 6");
             Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY));
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
@@ -233,9 +233,9 @@ namespace seltetor.tests
                 StreamReader r = new StreamReader(accept.Result.GetStream(), Encoding.UTF8);
                 Assert.StartsWith("日期,时间,响铃时长,通话时长,主叫号码", r.ReadLine());
                 string line;
-                while (!(line = r.ReadLine()).Contains(",55501,")) { }
+                while (!(line = r.ReadLine()).Contains(",55577,")) { }
                 string[] f = line.Split(',');
-                Assert.Equal(new[] { "200", "0", "55501", "4", "CO", "O" }, f.Skip(4).Take(6).ToArray());
+                Assert.Equal(new[] { "200", "0", "55577", "4", "CO", "O" }, f.Skip(4).Take(6).ToArray());
             }
             finally
             {

@@ -17,7 +17,7 @@ namespace shapi
         private class Line
         {
             public int type, state, talk = -1, tone = -1, dialStatus, dialFailure;
-            public string cid = "", dnis = "";
+            public string cid = "", dnis = "", txCallerId = "";
             public StringBuilder dtmf = new StringBuilder();
             public bool ring, play;
             public FileStream rec;
@@ -188,7 +188,16 @@ namespace shapi
         public static int SsmGetLineVoltage(int ch) { return Quiet(ch); }
         public static int SsmSetRecMixer(int ch, int enable, int level) { return Quiet(ch); }
         public static int SsmSetRecAGC(int ch, int enable) { return Quiet(ch); }
-        public static int SsmSetTxCallerId(int ch, string callerId) { return Quiet(ch); }
+        public static int SsmSetTxCallerId(int ch, string callerId)
+        {
+            lock (gate)
+            {
+                Line l = Get(ch);
+                if (l == null) return Fail("channel " + ch + " out of range");
+                l.txCallerId = callerId;
+                return 0;
+            }
+        }
         public static int SsmClearChBusLink(int ch) { return Quiet(ch); }
 
         public static int SsmGetLastErrMsg(StringBuilder sb)
@@ -263,9 +272,12 @@ namespace shapi
             lock (gate) { Line l = Get(ch); return l == null ? Fail("channel " + ch + " out of range") : l.dialFailure; }
         }
 
+        /// <summary>Dials; the caller number set before (SsmSetTxCallerId) goes with this dial only.</summary>
         public static int SsmAutoDial(int ch, string phone)
         {
-            return Act("SsmAutoDial " + ch + " " + phone, ch, l => { l.state = 5; l.dialStatus = 1; l.dialFailure = 0; });
+            Line line = Get(ch);
+            string from = line != null && line.txCallerId.Length > 0 ? " from " + line.txCallerId : "";
+            return Act("SsmAutoDial " + ch + " " + phone + from, ch, l => { l.state = 5; l.dialStatus = 1; l.dialFailure = 0; l.txCallerId = ""; });
         }
 
         public static int SsmStartRingWithCIDStr(int ch, string cid, uint len, uint time)
