@@ -536,6 +536,8 @@ namespace seltetor {
             //更新各通道的分机工号
             for (int i = 0; i < ch.Length; i++)
             {
+                ch[i].isupdate = true;   // the main list shows the new numbers
+
                 // Only trunk, agent and recording channels get an extension. A channel whose
                 // configuration entry is not found keeps its previous linenumber.
                 switch (ch[i].chtype)

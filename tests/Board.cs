@@ -87,8 +87,9 @@ namespace seltetor.tests
             Console.SetOut(TextWriter.Synchronized(output));
             Output();
             Program.config = config ?? new Config();
-            // The program's folder is the test host's: the prompts go there as the build puts
-            // them beside the program.
+            // The program's folder is the test host's: the prompts and the labels go there as the
+            // build puts them beside the program.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "labels.txt"), Path.Combine(Application.StartupPath, "labels.txt"), true);
             string voice = Path.Combine(Application.StartupPath, "voice");
             Directory.CreateDirectory(voice);
             foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "voice")))
@@ -119,21 +120,25 @@ namespace seltetor.tests
         }
 
         /// <summary>
-        /// Runs call while answering every dialog it opens with OK; returns the dialogs' count.
+        /// Runs call while handing every dialog it opens to handle (which closes it); returns the
+        /// dialogs' count.
         /// </summary>
-        public static int AnswerDialogs(Action call)
+        public static int WithDialogs(Action call, Action<Form> handle)
         {
             int answered = 0;
+            Exception failed = null;
             Timer t = new Timer { Interval = 100 };
             t.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f.Modal)
+                    if (f.Modal && f.Visible && f.Tag == null)
                     {
                         answered++;
-                        f.DialogResult = DialogResult.OK;
-                        f.Close();
+                        f.Tag = "handled";
+                        try { if (failed == null) handle(f); }
+                        catch (Exception ex) { failed = ex; }
+                        if (failed != null) f.Close();
                         break;
                     }
                 }
@@ -141,7 +146,14 @@ namespace seltetor.tests
             t.Start();
             try { call(); }
             finally { t.Stop(); t.Dispose(); }
+            if (failed != null) throw new Exception("dialog", failed);
             return answered;
+        }
+
+        /// <summary>Runs call while answering every dialog it opens with OK.</summary>
+        public static int AnswerDialogs(Action call)
+        {
+            return WithDialogs(call, f => { f.DialogResult = DialogResult.OK; f.Close(); });
         }
 
         public static void Drive(params string[] lines)
