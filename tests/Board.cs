@@ -84,6 +84,8 @@ namespace seltetor.tests
         public static Form1 Start(Config config = null)
         {
             Environment.SetEnvironmentVariable("SHCTI_CHANNELS", "2,2,2,2,0,0,3");
+            // A new start has no timers: drop those that an earlier test's lines left behind.
+            for (int i = 0; i < CHAll.chnum; i++) QsCti.TimeRemove(i);
             Console.SetOut(TextWriter.Synchronized(output));
             Output();
             Program.config = config ?? new Config();
