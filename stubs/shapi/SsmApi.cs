@@ -72,6 +72,8 @@ namespace shapi
             if (string.IsNullOrEmpty(layout)) layout = "2,2,2,2,0,0,3";
             lock (gate)
             {
+                // A restarted board ends the recordings of its earlier start.
+                foreach (Line old in lines) if (old.rec != null) old.rec.Close();
                 string[] types = layout.Split(',');
                 lines = new Line[types.Length];
                 for (int i = 0; i < types.Length; i++) lines[i] = new Line { type = int.Parse(types[i].Trim()) };
