@@ -158,6 +158,16 @@ namespace seltetor.tests
             return WithDialogs(call, f => { f.DialogResult = DialogResult.OK; f.Close(); });
         }
 
+        /// <summary>A port on this machine that nothing listens on now.</summary>
+        public static int FreePort()
+        {
+            System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
         public static void Drive(params string[] lines)
         {
             foreach (string l in lines) Assert.True(SsmApi.Drive(l), l);

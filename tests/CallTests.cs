@@ -217,10 +217,7 @@ namespace seltetor.tests
         [Fact]
         public void BillingLineGoesOutWhenAListenerAppears()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = Board.FreePort();
             Program.config.BPort = port;
             Board.Drive("24 0 5", "dtmf 0 955577#", "24 4 3", "24 0 6");
             Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY));

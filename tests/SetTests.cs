@@ -53,7 +53,7 @@ namespace seltetor.tests
 
         private static string Status(Form f)
         {
-            return ((StatusStrip)f.Controls.Find("ssset", true).FirstOrDefault() ?? f.Controls.OfType<StatusStrip>().First()).Items[0].Text;
+            return f.Controls.OfType<StatusStrip>().First().Items[0].Text;
         }
 
         private static void Settings(Form1 form, Action<Form> handle)

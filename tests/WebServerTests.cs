@@ -11,15 +11,6 @@ namespace seltetor.tests
 {
     public class WebServerTests
     {
-        private static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         private static ClientWebSocket Connect(int port)
         {
             ClientWebSocket ws = new ClientWebSocket();
@@ -39,7 +30,7 @@ namespace seltetor.tests
         [Fact]
         public void ClientsReceiveTheCallEventsAndOneLeavingStopsNoOther()
         {
-            int port = FreePort();
+            int port = Board.FreePort();
             Config c = Board.Scenario();
             c.serverSocket.ServerSocketIp = "127.0.0.1";
             c.serverSocket.ServerSocketPort = port;
