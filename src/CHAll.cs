@@ -40,8 +40,8 @@ namespace seltetor {
         public string flashDTMF = "";//拍叉簧前的按键DTMF缓存
         public int grpCh = -1;//客服分组的当前通道，即连接了此通道的通道或是被挂起的通道
         public string outCode = "";//当前正在使用的呼出规则编码
-        public DateTime ringTime = DateTime.Now;//响铃计时
-        public DateTime startTime = DateTime.Now;//振铃计时
+        public DateTime ringTime = DateTime.MinValue;//响铃计时
+        public DateTime startTime = DateTime.MinValue;//振铃计时
         public int timelen;//时长统计
         public EChFlag flag;//通道方向
         public int voltage;//当前电压

@@ -82,6 +82,9 @@ namespace seltetor
             // afterwards, so an unchanged channel is not redrawn on the next tick.
             for (i = 0; i < CHAll.chnum; i++)
             {
+                // 时长: seconds since the answer while the line talks, else 0; a change redraws the row.
+                int timelen = CHAll.ch[i].chstate == ChState.S_CALL_TALKING && CHAll.ch[i].startTime != DateTime.MinValue ? (int)(DateTime.Now - CHAll.ch[i].startTime).TotalSeconds : 0;
+                if (timelen != CHAll.ch[i].timelen) { CHAll.ch[i].timelen = timelen; CHAll.ch[i].isupdate = true; }
                 if (CHAll.ch[i].isupdate || force)
                 {
                     listView1.Items[i].SubItems[1].Text = CHAll.ch[i].linenumber;

@@ -263,9 +263,11 @@ namespace seltetor
         {
             lock (timerlist)
             {
-                for (int i = timerlist.Count - 1; i >= 0; i--)
+                // A handler may add or remove entries, so the walk goes over a copy and skips an
+                // entry that an earlier handler removed.
+                foreach (QsTimer timer in timerlist.ToArray())
                 {
-                    QsTimer timer = (QsTimer)timerlist[i];
+                    if (!timerlist.Contains(timer)) continue;
                     // An entry fires on the first global tick, which is started at 1000 in
                     // StartCti, where start + interval is strictly below now. Armed at 100 with
                     // interval 5, it fires on the first tick after 105, so the real delay is
@@ -274,6 +276,11 @@ namespace seltetor
                     double b = Fun.DateTimeToUTC(DateTime.Now);
                     if (a < b)
                     {
+                        // Entries are one-shot: the fired entry itself is removed before its
+                        // handler runs, including entries for unknown types or out-of-range
+                        // channels. Handlers run with the lock held; the lock is reentrant on the
+                        // same thread, so they can call TimeAdd or TimeRemove themselves.
+                        timerlist.Remove(timer);
                         // A channel index outside the array is dropped without running a handler.
                         if (timer.chindx >= 0 && timer.chindx < CHAll.chnum)
                         {
@@ -304,12 +311,6 @@ namespace seltetor
                                     break;
                             }
                         }
-                        // Entries are one-shot: an expired entry is removed after its handler
-                        // returns, including entries for unknown types or out-of-range channels.
-                        // Handlers run with the lock held; the lock is reentrant on the same
-                        // thread, so they can call TimeAdd or TimeRemove themselves.
-                        timer = null;
-                        timerlist.RemoveAt(i);
                     }
                 }
             }

@@ -56,6 +56,33 @@ namespace seltetor.tests
     
 
         [Fact]
+        public void ASeatThatHangsUpLateClearsOnlyItselfTwice()
+        {
+            for (int run = 0; run < 2; run++)
+            {
+                Board.Drive("24 0 5", "dtmf 0 201", "24 1 5", "24 0 6", "24 0 5", "dtmf 0 202", "24 2 5");
+                Board.Output();
+                Board.Drive("24 1 6");
+                string o = Board.Output();
+                Assert.DoesNotContain("SsmStopTalkWith 1 0", o);
+                Assert.DoesNotContain("SsmSendTone 0 3", o);
+                Assert.Equal(ChState.S_CALL_TALKING, State(0));
+                Assert.Equal(2, CHAll.ch[0].connectCh);
+                Board.Drive("24 0 6", "24 2 6");
+            }
+        }
+
+        [Fact]
+        public void TheTimeColumnCountsTheAnsweredCallAndIsZeroAfterIt()
+        {
+            ListView list = (ListView)form.Controls.Find("listView1", true)[0];
+            Board.Drive("24 0 5", "dtmf 0 201", "24 1 5");
+            Assert.True(Board.Pump(form, () => list.Items.Count == 7 && list.Items[0].SubItems[6].Text == "2" && list.Items[1].SubItems[6].Text == "2"));
+            Board.Drive("24 0 6", "24 1 6");
+            Assert.True(Board.Pump(form, () => list.Items[0].SubItems[6].Text == "0" && list.Items[1].SubItems[6].Text == "0"));
+        }
+
+        [Fact]
         public void BusyUnknownAndHashAloneGiveBusyTone()
         {
             Board.Drive("24 1 5", "24 0 5", "dtmf 0 201");
@@ -77,6 +104,21 @@ namespace seltetor.tests
             string o = Board.Output();
             Assert.DoesNotContain("SsmStartRingWithCIDStr", o);
             Assert.Contains("board: SsmSendTone 1 1 = 0", o);
+        }
+
+        [Fact]
+        public void LeastAnsweredGroupRingsTheMemberWithFewerAnsweredCalls()
+        {
+            CHAll.getUserGroup("8000").Listtype = EListType.接听量少;
+            int first = -1;
+            for (int run = 0; run < 2; run++)
+            {
+                Board.Drive("24 0 5", "dtmf 0 8000");
+                int member = CHAll.ch[0].connectCh;
+                Assert.NotEqual(first, member);
+                first = member;
+                Board.Drive("24 " + member + " 5", "24 0 6", "24 " + member + " 6");
+            }
         }
 
         [Fact]
@@ -219,7 +261,11 @@ namespace seltetor.tests
         {
             int port = Board.FreePort();
             Program.config.BPort = port;
-            Board.Drive("24 0 5", "dtmf 0 955577#", "24 4 3", "24 0 6");
+            Board.Drive("24 0 5", "dtmf 0 955577#");
+            System.Threading.Thread.Sleep(2000);
+            Board.Drive("24 4 3");
+            System.Threading.Thread.Sleep(3000);
+            Board.Drive("24 0 6");
             Assert.True(Board.Pump(form, () => State(4) == ChState.S_CALL_STANDBY));
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
@@ -233,6 +279,8 @@ namespace seltetor.tests
                 while (!(line = r.ReadLine()).Contains(",55577,")) { }
                 string[] f = line.Split(',');
                 Assert.Equal(new[] { "200", "0", "55577", "4", "CO", "O" }, f.Skip(4).Take(6).ToArray());
+                Assert.InRange(int.Parse(f[2]), 2, 3);
+                Assert.InRange(int.Parse(f[3]), 3, 6);   // the trunk is released a tick after the busy tone
             }
             finally
             {

@@ -27,6 +27,7 @@ namespace seltetor.tests
         {
             Start(c => { c.record.HttpHead = "http://rec/"; c.record.Outstartcode = "9`0"; c.record.SavePhone = ESavePhone.前3位; });
             object[] last = qsDB.query("select ifnull(max(id),0) from callinfo");
+            System.Threading.Thread.Sleep(2000);
             Board.Drive("24 0 5", "dtmf 0 955501#", "24 4 3", "24 0 6");
             object[] row = qsDB.query("select ext, calltel, calldt, recordpath, calllong, callflag from callinfo where id > " + last[0] + " order by id");
             Assert.Equal("200", row[0]);
@@ -34,6 +35,7 @@ namespace seltetor.tests
             Assert.InRange(Convert.ToInt64(row[2]), qs.com.Fun.DateTimeToUTC(DateTime.Now) - 60, qs.com.Fun.DateTimeToUTC(DateTime.Now));
             Assert.StartsWith("http://rec/", (string)row[3]);
             Assert.EndsWith("-200-555.wav", (string)row[3]);
+            Assert.InRange(Convert.ToInt32(row[4]), 0, 1);   // the first call is timed from its own start
             Assert.Equal(1, Convert.ToInt32(row[5]));
             Assert.Equal(1, Convert.ToInt32(qsDB.query("select count(*) from callinfo where id > " + last[0])[0]));
 

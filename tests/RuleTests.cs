@@ -72,12 +72,17 @@ namespace seltetor.tests
         [Fact]
         public void TimersRestartPerLineAndTypeAndFireOnce()
         {
-            Board.Drive("24 0 5", "dtmf 0 955501");
+            Board.Drive("24 0 5", "dtmf 0 955501", "24 2 5", "24 3 5");
+            QsCti.TimeAdd(2, 7, ETimeType.呼出按键超时1);
+            QsCti.TimeAdd(3, 7, ETimeType.呼出按键超时1);
             Assert.True(QsCti.TimeFind(0, ETimeType.到时自动呼出2));
             Assert.DoesNotContain("SsmAutoDial", Board.Output());
             Assert.True(Board.Pump(form, () => CHAll.ch[4].connectCh == 0, 8000));
             Assert.False(QsCti.TimeFind(0, ETimeType.到时自动呼出2));
-            Assert.Contains("board: SsmAutoDial 4 55501 = 0", Board.Output());
+            string o = Board.Output();
+            Assert.Contains("board: SsmAutoDial 4 55501 = 0", o);
+            // The dial's handler removes line 0's timers: the seats' off-hook timeouts still fire.
+            Assert.True(Board.Pump(form, () => (o += Board.Output()).Contains("board: SsmSendTone 2 1 = 0") && o.Contains("board: SsmSendTone 3 1 = 0"), 8000));
         }
     }
 }

@@ -51,10 +51,11 @@ namespace seltetor.tests
         [Fact]
         public void TwoNumbersOnTwoLinesAreDialledWithTheOutCodeAndTheFlowRunsOnAnswer()
         {
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.StartupPath, "ivr"));
             System.IO.File.WriteAllText(System.IO.Path.Combine(Application.StartupPath, "ivr", "f1.py"), "Info.info = 'flow'\nInfo.IvrResult = 0\n");
             Get<CheckedListBox>("lbline").SetItemChecked(0, true);
             Get<CheckedListBox>("lbline").SetItemChecked(1, true);
-            Get<TextBox>("tbtel").Text = "55501\r\n55502";
+            Get<TextBox>("tbtel").Text = "55501\r\n  \r\n55502";
             Get<TextBox>("tboutcode").Text = "88001234";
             Get<ComboBox>("cbflow").SelectedItem = "f1";
             Click("bmstart");
@@ -89,7 +90,7 @@ namespace seltetor.tests
             Get<TextBox>("tbtel").Text = "55501";
             Click("bmstart");
             Assert.Contains("没有选择线路", Get<Label>("lbstate").Text);
-            Get<TextBox>("tbtel").Text = "";
+            Get<TextBox>("tbtel").Text = "  ";
             Get<CheckedListBox>("lbline").SetItemChecked(0, true);
             Click("bmstart");
             Assert.Contains("没有号码", Get<Label>("lbstate").Text);

@@ -340,6 +340,9 @@ namespace seltetor.cti
                 if (CHAll.ch[nReference].connectCh >= 0)           // 从座席暂停后摘机
                 {
                     int connectch = CHAll.ch[nReference].connectCh;
+                    ConfigUserCh answered = ConfigUserCh.getUserCh(nReference);
+                    if (answered != null && CHAll.ch[nReference].chstate == shapi.ChState.S_CALL_RINGING)
+                        answered.innum++;   // 统计呼入量, read by 接听量少
                     QsCti.TalkWith(nReference, CHAll.ch[nReference].connectCh);
                     CHAll.ch[connectch].startTime = CHAll.ch[nReference].startTime = DateTime.Now;
                     QsCti.TimeRemove(CHAll.ch[nReference].connectCh);
@@ -487,7 +490,8 @@ namespace seltetor.cti
                             // The peer still points at a channel, so the peer is reset here as
                             // well. A ringing peer is handed to a zero-second force-clear timer.
                             // Otherwise the hang-up IVR event runs, and if no flow handles it (-1)
-                            // the peer goes idle with tone 3.
+                            // the peer is unlinked and left pending with tone 3, so that its own
+                            // hang-up later clears only itself.
                             if (connected.connectCh >= 0)  // 如果座席通道处于开始等待对方接听状态去送响铃前此时
                             {
                                 if (connected.chstate == shapi.ChState.S_CALL_RINGING)
@@ -497,6 +501,7 @@ namespace seltetor.cti
                                 else if (qsIvrflow.exec(chindex, EIvrEventType.挂机事件5) == -1)
                                 {
                                     connected.chstate = shapi.ChState.S_CALL_PENDING;
+                                    connected.connectCh = -1;
                                     QsCti.StopSendTone(connected.chindex);
                                     QsCti.SendTone3(connected.chindex);
                                 }

@@ -514,6 +514,8 @@ namespace seltetor.cti
                                     onCallback(EPbxCallbackEvent.connected, ch.linenumber, ch.CalledId, ch.outCode);
                                 }
                             }
+                            else if (ch.startTime == DateTime.MinValue)
+                                ch.startTime = DateTime.Now;   // 呼出: bridged when seized, answered now
                         }
                     }
                 }

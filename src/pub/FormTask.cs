@@ -93,7 +93,7 @@ namespace seltetor.pub
 
         private void bmstart_Click(object sender, EventArgs e)
         {
-            string[] tels = tbtel.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] tels = Array.FindAll(Array.ConvertAll(tbtel.Text.Split('\r', '\n'), t => t.Trim()), t => t.Length > 0);
             if (tels.Length == 0 || lbline.CheckedIndices.Count == 0)
             {
                 lbstate.Text = tels.Length == 0 ? "没有号码, 任务未启动" : "没有选择线路, 任务未启动";
