@@ -105,9 +105,9 @@ namespace seltetor {
             string r = "";
             // There is no try block here. A missing key gives "", but a value under the key that
             // is not a string throws InvalidCastException to the caller.
-            if (vartype.Equals("t")) r = (string)tempIntHashtable[varname];
-            else if (vartype.Equals("g")) r = (string)globalIntHashtable[varname];
-            else if (vartype.Equals("s")) r = (string)staticIntHashtable[varname];
+            if (vartype.Equals("t")) r = (string)tempStrHashtable[varname];
+            else if (vartype.Equals("g")) r = (string)globalStrHashtable[varname];
+            else if (vartype.Equals("s")) r = (string)staticStrHashtable[varname];
             else CShowLog.msg("getStr() vartype 参数错误，应该从't','g','s' 中选择一个", EConfigLogLevel.重要3);
             if (r == null) r = "";
             return r;
@@ -126,10 +126,11 @@ namespace seltetor {
 
         public void setStr(string varname, string vartype, string value)
         {//设置一个字符类型变量
-            // Scopes follow setInt. An existing key is overwritten whatever type it held.
-            if (vartype.Equals("t")) tempIntHashtable[varname] = value;
-            else if (vartype.Equals("g")) globalIntHashtable[varname] = value;
-            else if (vartype.Equals("s")) staticIntHashtable[varname] = value;
+            // Scopes follow setInt, in the string tables: a string and an integer of one name are
+            // two variables.
+            if (vartype.Equals("t")) tempStrHashtable[varname] = value;
+            else if (vartype.Equals("g")) globalStrHashtable[varname] = value;
+            else if (vartype.Equals("s")) staticStrHashtable[varname] = value;
             else CShowLog.msg("setStr() vartype 参数错误，应该从't','g','s' 中选择一个", EConfigLogLevel.重要3);
         }
 

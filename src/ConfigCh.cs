@@ -231,9 +231,9 @@ namespace seltetor
             for (int i = 0; i < Program.config.trunc.TruncChList.Count; i++)
             {
                 ConfigTruncCh t = (ConfigTruncCh)Program.config.trunc.TruncChList[i];
-                // This is an exact, case-sensitive match on the stored number; the first match
-                // wins.
-                if (t.ext.Equals(ext))
+                // This is an exact, case-sensitive match on the number (Ext, "" for none); the
+                // first match wins.
+                if (t.Ext.Equals(ext))
                 {
                     return t;
                 }

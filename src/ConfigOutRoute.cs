@@ -157,9 +157,9 @@ namespace seltetor
                     ConfigOutRoute cor = (ConfigOutRoute)cuc.OutRouteList[i];
                     if (cor.Member.Length > 0)
                     {
-                        // This is a substring test on Member, so an empty chNum matches any member
-                        // list.
-                        if (tel.StartsWith(cor.ShortCode) && cor.Member.IndexOf(chNum) >=0)
+                        // Member is a comma list of extension numbers; the line's number must be
+                        // one of them.
+                        if (tel.StartsWith(cor.ShortCode) && Array.IndexOf(cor.Member.Split(','), chNum) >=0)
                         {
                             return cor;
                         }
@@ -178,7 +178,7 @@ namespace seltetor
                 ConfigOutRoute cor = (ConfigOutRoute)seltetor.Program.config.trunc.OutRouteList[i];
                 if (cor.Member.Length > 0)
                 {
-                    if (tel.StartsWith(cor.ShortCode) && cor.Member.IndexOf(chNum) >= 0)
+                    if (tel.StartsWith(cor.ShortCode) && Array.IndexOf(cor.Member.Split(','), chNum) >= 0)
                     {
                         return cor;
                     }

@@ -122,7 +122,11 @@ namespace seltetor
                 if (xc.ShortCode.Equals(yc.ShortCode))
                 {
                     // For the same code, a route with an empty Member sorts after one limited to
-                    // members.
+                    // members; two of a kind are equal.
+                    if (xc.Member.Equals("") == yc.Member.Equals(""))
+                    {
+                        return 0;
+                    }
                     if (xc.Member.Equals(""))
                     {
                         return 1;

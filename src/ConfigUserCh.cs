@@ -203,8 +203,8 @@ namespace seltetor
             for (int i = 0; i < Program.config.user.UserChList.Count; i++)
             {
                 ConfigUserCh t = (ConfigUserCh)Program.config.user.UserChList[i];
-                // This is an exact, case-sensitive match on the raw number field.
-                if (t.ext.Equals(ext))
+                // This is an exact, case-sensitive match on the number (Ext, "" for none).
+                if (t.Ext.Equals(ext))
                 {
                     return t;
                 }

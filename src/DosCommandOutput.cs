@@ -42,16 +42,17 @@ class DosCommandOutput
             {
                 if (process.Start())//开始进程
                 {
-                    //由于重定向了标准输出，所以不能采用process.WaitForExit(milliseconds)方法
-                    //否则当输出缓冲区满了时，就会死锁
-                    //正确的方法应该是在读取完标准输出后，再使用process.WaitForExit(millisecond)方法
+                    //由于重定向了标准输出，标准输出须在等待的同时读取，否则当输出缓冲区满了时，就会死锁
+                    //读取在后台进行，等待时间对读取同样有效；到时未读完则输出为空
 
-                    output = process.StandardOutput.ReadToEnd();//读取进程的输出
+                    System.Threading.Tasks.Task<string> read = process.StandardOutput.ReadToEndAsync();//读取进程的输出
 
                     if (milliseconds == 0)
-                        process.WaitForExit();  //这里无限等待进程结束
+                        read.Wait();  //这里无限等待进程结束
                     else
-                        process.WaitForExit(milliseconds); //等待进程结束，等待时间为指定的毫秒
+                        read.Wait(milliseconds); //等待进程结束，等待时间为指定的毫秒
+                    if (read.IsCompleted)
+                        output = read.Result;
                 }
             }
             catch (System.Exception e)

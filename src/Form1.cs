@@ -149,7 +149,7 @@ namespace seltetor
             // Settings open only when keygo.board is set. Afterwards the trunk list is sorted,
             // saved and applied to the channels.
             if (!keygo.board) { MessageBox.Show("授权不正确,请将正确的授权文件(key.at)拷贝到程序安装目录"); return; }
-            new set.fset().ShowDialog();
+            using (set.fset fs = new set.fset()) fs.ShowDialog();
             Program.config.trunc.outSort();
             Config.save(Program.config);
             CHAll.updateConfig();
@@ -183,8 +183,7 @@ namespace seltetor
 
         private void 计划任务ToolStripMenuItem_Click_1(object sender, EventArgs e)
         {
-            FormTask FT = new FormTask();
-            FT.ShowDialog();
+            using (FormTask FT = new FormTask()) FT.ShowDialog();
 
         }
         private void listView1_MouseClick(object sender, MouseEventArgs e)
@@ -211,8 +210,9 @@ namespace seltetor
         }
         private void resetbuttonstate()
         {
-            bmautodial.Enabled=bmchcon.Enabled=bmchstop.Enabled=bmflash.Enabled=bmlisten.Enabled=bmlistenstop.Enabled=true;
-            bmpending.Enabled = bmpickup.Enabled = bmplay.Enabled = bmrecord.Enabled = bmrecordstop.Enabled = bmreset.Enabled = true;
+            bmchcon.Enabled=bmchstop.Enabled=bmlisten.Enabled=bmlistenstop.Enabled=true;
+            bmpending.Enabled = bmpickup.Enabled = bmplay.Enabled = bmrecord.Enabled = bmrecordstop.Enabled = true;
+            bmautodial.Enabled = bmflash.Enabled = bmreset.Enabled = false;   // the checks below enable them
             bmsenddtmf.Enabled = bmstopplay.Enabled = true;
             tm1.Enabled = tm2.Enabled = tm3.Enabled = tm4.Enabled = true;
             int index =getviewindex();

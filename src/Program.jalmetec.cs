@@ -22,7 +22,7 @@ namespace seltetor
         public static Config config = null;
         [System.Runtime.InteropServices.DllImport("kernel32")]
         private static extern int GetLastError();
-        [System.Runtime.InteropServices.DllImport("kernel32")]
+        [System.Runtime.InteropServices.DllImport("kernel32", SetLastError = true)]
         private static extern IntPtr CreateMutex(SECURITY_ATTRIBUTES lpMutexAttributes, bool bInitialOwner, string lpName);
         [System.Runtime.InteropServices.DllImport("kernel32")]
         private static extern int ReleaseMutex(IntPtr hMutex);
@@ -34,7 +34,7 @@ namespace seltetor
         {
             bool flag = false;
             IntPtr hmutex = CreateMutex(null, flag, "ExampleCoSanhuid7301");
-            if (GetLastError() == ERROR_ALREADY_EXISTS)
+            if (Marshal.GetLastWin32Error() == ERROR_ALREADY_EXISTS)
             {
                 MessageBox.Show("本程序只允许允许一个");
                 ReleaseMutex(hmutex);

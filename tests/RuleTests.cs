@@ -40,6 +40,9 @@ namespace seltetor.tests
             Assert.NotSame(members, general);
             Assert.Equal(2, general.checktel("95550"));
             Assert.Equal(3, general.checktel("955501"));
+            members.Member = "2011,202";
+            Assert.Same(general, ConfigOutRoute.getCOR(1, "955501"));
+            Assert.Same(members, ConfigOutRoute.getCOR(2, "955501"));
 
             ConfigOutRoute own = new ConfigOutRoute("9");
             ((ConfigUserCh)Program.config.user.UserChList[0]).OutRouteList.Add(own);

@@ -39,15 +39,18 @@ namespace seltetor.common
 
         public static string getmsg()
         {
-            if (sb.Length > 0)
+            lock (sb)
             {
-                string cc = sb.ToString();
-                clear();
-                return cc;
-            }
-            else
-            {
-                return "";
+                if (sb.Length > 0)
+                {
+                    string cc = sb.ToString();
+                    clear();
+                    return cc;
+                }
+                else
+                {
+                    return "";
+                }
             }
         }
 

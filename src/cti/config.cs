@@ -453,7 +453,7 @@ namespace seltetor.cti
             switch (CHAll.ch[chindex].chtype)
             {
                 case EChType.模拟中继: qsTrunc.initCh(chindex); break;
-                case EChType.模拟录音: qsUser.initCh(chindex); break;
+                case EChType.坐席通道: qsUser.initCh(chindex); break;
             }   
         }
         public static void Event(int wEvent, int nReference, uint dwParam, uint dwUser)

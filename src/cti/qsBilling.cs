@@ -17,7 +17,7 @@ namespace seltetor.cti
         private string 中继组 = "";
         private string 座席组 = "";
 
-        static ArrayList sendlist = new ArrayList();
+        static ArrayList sendlist = ArrayList.Synchronized(new ArrayList());
         static bool threadrun = false;
         public static System.Threading.Thread sendthread;
         static qs.net.AsyncSocketClient client = new qs.net.AsyncSocketClient();

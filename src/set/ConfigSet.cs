@@ -30,7 +30,7 @@ namespace seltetor.set
 				hashtable.Clear();
 				for(int i = 0;i < s.Length;i++)
 				{
-					if(s.Length>3)//第4位起做对照
+					if(i>=3)//第4位起做对照
 					{
 						// Only the text before the first "=" and between the first and second "="
 						// is kept. Entries with no "=" are skipped, and a repeated key makes

@@ -1,7 +1,9 @@
-/* Stand-in for the three Windows kernel32 calls that Program.Main makes (CreateMutex,
+/* Stand-in for the three Windows kernel32 calls that Program declares (CreateMutex,
  * GetLastError, ReleaseMutex), built as libkernel32.so beside seltetor.exe, where Mono finds it.
  * A named mutex is an exclusive lock on a file in the temp folder: while one process holds it,
- * a second CreateMutex of the same name sets the last error to 183 (ERROR_ALREADY_EXISTS). */
+ * a second CreateMutex of the same name sets the last error to 183 (ERROR_ALREADY_EXISTS), also
+ * in errno, which Mono keeps for Marshal.GetLastWin32Error. */
+#include <errno.h>
 #include <fcntl.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -22,6 +24,7 @@ void *CreateMutex(void *attributes, int initial_owner, const char *name)
         return NULL;
     if (flock(fd, LOCK_EX | LOCK_NB) != 0)
         last_error = 183;
+    errno = last_error;
     return (void *)(long)(fd + 1);
 }
 
