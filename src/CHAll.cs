@@ -694,7 +694,7 @@ namespace seltetor {
         /// <param name="isdeep">是否溢出到其他业务组查找空闲坐席</param>
         /// <param name="phone">拨打电话号码</param>
         /// <returns>没有就返回-1，否则返回短线程内部编号</returns>
-        public static int getDileUser(string groupname, bool isdeep, string phone)
+        public static int getIdleUser(string groupname, bool isdeep, string phone)
         {
             try
             {
@@ -751,7 +751,7 @@ namespace seltetor {
                     // that overflow into each other therefore cannot recurse.
                     if (cug.Overflow.Length > 2)
                     {
-                        if (isdeep) return getDileUser(cug.Overflow, false, phone);//深度，以及设置了溢出组
+                        if (isdeep) return getIdleUser(cug.Overflow, false, phone);//深度，以及设置了溢出组
                     }
                     return -1;
                 }
@@ -771,7 +771,7 @@ namespace seltetor {
                         }
                         else if (cug1.Overflow.Length > 2)
                         {
-                            if (isdeep) return getDileUser(cug1.Overflow, false, phone);//深度，以及设置了溢出组
+                            if (isdeep) return getIdleUser(cug1.Overflow, false, phone);//深度，以及设置了溢出组
                         }
                         return -1;
                     }
@@ -850,7 +850,7 @@ namespace seltetor {
         /// </summary>
         /// <param name="outcode"></param>
         /// <returns></returns>
-        public static ConfigTruncCh getDileTrunc(string outcode)
+        public static ConfigTruncCh getIdleTrunc(string outcode)
         {
             try
             {

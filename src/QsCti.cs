@@ -1121,10 +1121,10 @@ namespace seltetor
             CShowLog.msg("通道:" + chindex.ToString() + "; SsmApi.SsmTalkWith(" + chindex.ToString() + ", " + chindex2.ToString() + "); result=" + a.ToString(), EConfigLogLevel.调试1);
             CHAll.ch[chindex].chstate = ChState.S_CALL_TALKING;
             CHAll.ch[chindex2].chstate = ChState.S_CALL_TALKING;
-            // ClertRingTone stops any running recording through StopRecord, not StopFileRecord, so
+            // ClearRingTone stops any running recording through StopRecord, not StopFileRecord, so
             // that recording is neither copied nor logged.
-            ClertRingTone(chindex, false);
-            ClertRingTone(chindex2, false);
+            ClearRingTone(chindex, false);
+            ClearRingTone(chindex2, false);
             // All timers of both channels are removed, including timeouts armed for the ringing or
             // dialling phase.
             TimeRemove(chindex);
@@ -1189,8 +1189,8 @@ namespace seltetor
             {
                 CHAll.ch[chindex].chstate = ChState.S_CALL_TALKING;
                 CHAll.ch[chindex2].chstate = ChState.S_CALL_TALKING;
-                ClertRingTone(chindex, false);
-                ClertRingTone(chindex2, false);
+                ClearRingTone(chindex, false);
+                ClearRingTone(chindex2, false);
                 TimeRemove(chindex);
                 TimeRemove(chindex2);
                 onaction(chindex);
@@ -1304,7 +1304,7 @@ namespace seltetor
         /// </summary>
         /// <param name="chindex"></param>
         /// <param name="force"></param>
-        public static void ClertRingTone(int chindex, bool force)
+        public static void ClearRingTone(int chindex, bool force)
         {
             // force stops ring and recording even when the flags say they are off.
             if (CHAll.ch[chindex].bRing || force)

@@ -55,21 +55,21 @@ namespace seltetor.tests
             ConfigUserGroup g = CHAll.getUserGroup("8000");
             g.Listtype = EListType.接听量少;
             ((ConfigUserCh)g.UserChList[0]).innum = 5;
-            Assert.Equal(3, CHAll.getDileUser("8000", false, ""));
+            Assert.Equal(3, CHAll.getIdleUser("8000", false, ""));
             CHAll.ch[3].chstate = ChState.S_CALL_STANDBY;
             g.Listtype = EListType.顺序响铃;
             g.chSort();
-            Assert.Equal(2, CHAll.getDileUser("8000", false, ""));
-            Assert.Equal(3, CHAll.getDileUser("8000", false, ""));
-            Assert.Equal(-1, CHAll.getDileUser("8000", false, ""));
+            Assert.Equal(2, CHAll.getIdleUser("8000", false, ""));
+            Assert.Equal(3, CHAll.getIdleUser("8000", false, ""));
+            Assert.Equal(-1, CHAll.getIdleUser("8000", false, ""));
 
             ConfigUserGroup spill = new ConfigUserGroup("9000");
             spill.UserChList.Add(Program.config.user.UserChList[0]);
             Program.config.trunc.UserGroupList.Add(spill);
             CHAll.userGroupList = null;
             CHAll.getUserGroup("8000").Overflow = "9000";
-            Assert.Equal(-1, CHAll.getDileUser("8000", false, ""));
-            Assert.Equal(0, CHAll.getDileUser("8000", true, ""));
+            Assert.Equal(-1, CHAll.getIdleUser("8000", false, ""));
+            Assert.Equal(0, CHAll.getIdleUser("8000", true, ""));
         }
 
         [Fact]

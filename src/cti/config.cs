@@ -93,13 +93,13 @@ namespace seltetor.cti
                     if (CHAll.ch[called.ChIndex].chstate == shapi.ChState.S_CALL_STANDBY 
                         && TransferExt(CHAll.ch[Caller.connectCh], Caller, CHAll.ch[called.ChIndex]) > -1)
                     {
-                        QsCti.ClertRingTone(nReference, false);
+                        QsCti.ClearRingTone(nReference, false);
                         QsCti.SendTone3(nReference);
                     }
                     else
                     {
-                        QsCti.ClertRingTone(nReference, false);
-                        QsCti.ClertRingTone(Caller.connectCh, false);
+                        QsCti.ClearRingTone(nReference, false);
+                        QsCti.ClearRingTone(Caller.connectCh, false);
                         QsCti.TalkWith(Caller.connectCh, Caller.chindex);
                         qsPyCtiFun.funPlay(Caller.chindex, "transfailed");
                     }
@@ -116,15 +116,15 @@ namespace seltetor.cti
                     if (qsIvrflow.exec(tempCaller.chindex, EIvrEventType.拨号按键事件0) == -1)
                     {
                         tempCaller.groupname = temp;
-                        int connectch = CHAll.getDileUser(grp.Groupname, false,"");
+                        int connectch = CHAll.getIdleUser(grp.Groupname, false,"");
                         if (connectch >= 0 && TransferExt(CHAll.ch[Caller.connectCh], Caller, CHAll.ch[connectch]) > -1)
                         {
-                            QsCti.ClertRingTone(nReference, false);
+                            QsCti.ClearRingTone(nReference, false);
                             QsCti.SendTone3(nReference);
                         }
                         else
                         {
-                            QsCti.ClertRingTone(nReference, false);
+                            QsCti.ClearRingTone(nReference, false);
                             QsCti.TalkWith(Caller.connectCh, Caller.chindex);
                             qsPyCtiFun.funPlay(Caller.chindex, "transfailed");
                         }
@@ -132,7 +132,7 @@ namespace seltetor.cti
                     else
                     {
                         Caller.connectCh = -1;
-                        QsCti.ClertRingTone(Caller.chindex, false);
+                        QsCti.ClearRingTone(Caller.chindex, false);
                         QsCti.SendTone3(Caller.chindex);
                         tempCaller.connectCh = -1;
                     }
@@ -156,7 +156,7 @@ namespace seltetor.cti
                             }
                             else
                             {
-                                QsCti.ClertRingTone(nReference, false);
+                                QsCti.ClearRingTone(nReference, false);
                                 QsCti.TalkWith(Caller.connectCh, Caller.chindex);
                                 qsPyCtiFun.funPlay(Caller.chindex, "transfailed");
                             }
@@ -168,11 +168,11 @@ namespace seltetor.cti
                             tempcha.groupname="";
                             tempcha.connectCh = -1;
                             Caller.connectCh = -1;
-                            QsCti.ClertRingTone(Caller.chindex, false);
+                            QsCti.ClearRingTone(Caller.chindex, false);
                             QsCti.SendTone3(Caller.chindex);
                             if (qsIvrflow.exec(Caller.chindex, EIvrEventType.拨号按键事件0) == -1)
                             {
-                                QsCti.ClertRingTone(tempcha.chindex, false);
+                                QsCti.ClearRingTone(tempcha.chindex, false);
                                 QsCti.SendTone1(tempcha.chindex);
                             }
                         }
@@ -228,7 +228,7 @@ namespace seltetor.cti
                 ch.groupname = grp.Groupname;
                 if (qsIvrflow.exec(ch.chindex,EIvrEventType.拨号按键事件0)==-1)
                 {
-                    int connectch = CHAll.getDileUser(grp.Groupname,false,"");
+                    int connectch = CHAll.getIdleUser(grp.Groupname,false,"");
                     if (connectch == -1 || CallExtStart(ch, CHAll.ch[connectch]) == -1)
                     {
                         QsCti.StopSendTone(ch.chindex);
@@ -558,7 +558,7 @@ namespace seltetor.cti
                     }
                     else
                         ch.chstate = shapi.ChState.S_CALL_STANDBY;   // 话机控制: the phone is on hook, the line is idle again
-                    QsCti.ClertRingTone(chindex,true);
+                    QsCti.ClearRingTone(chindex,true);
                     int ret = shapi.SsmApi.SsmClearChBusLink(chindex);
                     if (ret == -1)
                         seltetor.common.CShowLog.msg("通道:" + chindex.ToString() + "; SsmClearChBusLink=" + QsCti.getLastErrmsg(), EConfigLogLevel.警告2);

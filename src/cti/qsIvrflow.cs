@@ -46,7 +46,7 @@ namespace seltetor.cti
             ch.IvrScriptName = name;
             try
             {
-                qsPyhon.Execute(name, File.ReadAllText(file), ch);
+                qsPython.Execute(name, File.ReadAllText(file), ch);
                 return ch.IvrResult;
             }
             catch (Exception e)

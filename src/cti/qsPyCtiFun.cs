@@ -56,7 +56,7 @@ namespace seltetor.cti
         public static int Transter(int ch, string target)
         {
             ConfigUserCh u = ConfigUserCh.getUserCh(target);
-            int called = u == null ? CHAll.getDileUser(target, false, "") : CHAll.ch[u.ChIndex].chstate == shapi.ChState.S_CALL_STANDBY ? u.ChIndex : -1;
+            int called = u == null ? CHAll.getIdleUser(target, false, "") : CHAll.ch[u.ChIndex].chstate == shapi.ChState.S_CALL_STANDBY ? u.ChIndex : -1;
             if (called < 0) return -1;
             return qsUser.TransferExt(CHAll.ch[ch], null, CHAll.ch[called]);
         }

@@ -60,7 +60,7 @@ namespace seltetor.cti
         /// <param name="tel"></param>
         public static int CallOut(int chindex, string OutCode, string tel)
         {
-            ConfigTruncCh cfgch = CHAll.getDileTrunc(OutCode);
+            ConfigTruncCh cfgch = CHAll.getIdleTrunc(OutCode);
             if (cfgch != null)
             {
                 string s = "";
@@ -162,7 +162,7 @@ namespace seltetor.cti
         /// <param name="tel"></param>
         public static int TransferOut(int chindex, int tsindex, string OutCode, string tel)
         {
-            ConfigTruncCh cfgch = CHAll.getDileTrunc(OutCode);
+            ConfigTruncCh cfgch = CHAll.getIdleTrunc(OutCode);
             if (cfgch != null)
             {
                 string s = "";
@@ -202,7 +202,7 @@ namespace seltetor.cti
                     if (tsindex >= 0)
                     {
                         CHAll ch_oth = CHAll.ch[tsindex];
-                        QsCti.ClertRingTone(tsindex, false);
+                        QsCti.ClearRingTone(tsindex, false);
                         QsCti.SendTone3(tsindex);
                         qsBilling.billing(ch_oth.chindex, ch_oth.connectCh, ch_oth.flag);
                         ch_oth.connectCh = -1;
@@ -308,8 +308,8 @@ namespace seltetor.cti
                 ch.ringTime = DateTime.Now;
             }
 
-            long printinfo = Fun.DateTimeToUTC(System.DateTime.Now) - Fun.DateTimeToUTC(ch.ringTime);
-            if (printinfo > (long)(Program.config.RingSecond))
+            long ringseconds = Fun.DateTimeToUTC(System.DateTime.Now) - Fun.DateTimeToUTC(ch.ringTime);
+            if (ringseconds > (long)(Program.config.RingSecond))
             {
                 if (ch.connectCh >= 0)
                 {
@@ -374,8 +374,8 @@ namespace seltetor.cti
                 CShowLog.msg(ch.tostr() + "; 响铃", EConfigLogLevel.重要3);
                 if (ch.connectCh >= 0)
                 {
-                    long printinfo = Fun.DateTimeToUTC(System.DateTime.Now) - Fun.DateTimeToUTC(ch.ringTime);
-                    if (printinfo > Program.config.RingSecond)
+                    long ringseconds = Fun.DateTimeToUTC(System.DateTime.Now) - Fun.DateTimeToUTC(ch.ringTime);
+                    if (ringseconds > Program.config.RingSecond)
                     {
                         CShowLog.msg(ch.tostr() + "; 呼入超时无人接听", EConfigLogLevel.重要3);
                         qsPbx.clearChState(ch.connectCh);
@@ -428,7 +428,7 @@ namespace seltetor.cti
                     ch.isupdate = true;
                     if (qsIvrflow.exec(ch.chindex, qsIvrflow.IvrFlowEventStyle.HandleBegin) == -1)
                     {
-                        ch.connectCh = CHAll.getDileUser(ch.groupname, true, ch.CalledId);
+                        ch.connectCh = CHAll.getIdleUser(ch.groupname, true, ch.CalledId);
                         if (ch.connectCh == -1) //呼入组无座席
                         {
                             ConfigUserGroup configgroup=CHAll.getUserGroup(ch.groupname);

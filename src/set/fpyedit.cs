@@ -990,7 +990,7 @@ namespace seltetor.set
             tbcode.Cursor = Cursors.WaitCursor;
             try
             {
-                tbmsg.Text = cti.qsPyhon.ExecuteEX(this.flowname, tbcode.Text, new CHAll());
+                tbmsg.Text = cti.qsPython.ExecuteEX(this.flowname, tbcode.Text, new CHAll());
             }
             catch (Exception ex)
             {
@@ -1097,7 +1097,7 @@ namespace seltetor.set
                 CHAll ch = new CHAll();
                 for (i = 0; i < 1000; i++)
                 {
-                    seltetor.cti.qsPyhon.Execute("aaa",tbcode.Text, ch);
+                    seltetor.cti.qsPython.Execute("aaa",tbcode.Text, ch);
                 }
 
                 double endTime = qs.com.Fun.DateTimeToUTC(DateTime.Now);

@@ -11,7 +11,7 @@ namespace seltetor.cti
     /// <summary>
     /// Runs a flow's Python text with Info = the channel and the functions of qsPyCtiFun.
     /// </summary>
-    public class qsPyhon
+    public class qsPython
     {
         private static ScriptEngine engine;
         private static readonly Dictionary<string, Delegate> functions = new Dictionary<string, Delegate>();
