@@ -99,8 +99,8 @@ namespace seltetor
                     listView1.Items[i].SubItems[4].Text = CHAll.ch[i].flag.ToString();
                     listView1.Items[i].SubItems[6].Text = CHAll.ch[i].timelen.ToString();
                     listView1.Items[i].SubItems[7].Text = CHAll.ch[i].user;
-                    // Channels that are unavailable, offline or in state 0 show an empty remark.
-                    if (CHAll.ch[i].chstate == ChState.S_CALL_UNAVAILABLE || CHAll.ch[i].chstate == 0 || CHAll.ch[i].chstate == ChState.S_CALL_OFFLINE)
+                    // Channels that are unavailable, offline or idle show an empty remark.
+                    if (CHAll.ch[i].chstate == ChState.S_CALL_UNAVAILABLE || CHAll.ch[i].chstate == ChState.S_CALL_STANDBY || CHAll.ch[i].chstate == ChState.S_CALL_OFFLINE)
                     {
                         listView1.Items[i].SubItems[8].Text = "";
                     }

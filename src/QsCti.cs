@@ -400,7 +400,7 @@ namespace seltetor
         /// <param name="ch"></param>
         private void onTimer7(CHAll ch)
         {
-            seltetor.cti.qsIvrflow.exec(ch.chindex, 4);
+            seltetor.cti.qsIvrflow.exec(ch.chindex, EIvrEventType.语音超时事件4);
             CShowLog.msg("onTimer7(" + ch.chindex.ToString() + ")", EConfigLogLevel.调试1);
         }
         /// <summary>

@@ -12,12 +12,12 @@ namespace seltetor.cti
         }
         public static void Event(int wEvent, int nReference, uint dwParam, uint dwUser)
         {
-            switch (wEvent)
+            switch ((shapi.EEventCode)wEvent)
             {
-                case 24: bChState(wEvent, nReference, dwParam, dwUser); break;
-                case 12: bRcvDtmf(wEvent, nReference, dwParam, dwUser); break;
-                case 15: bPlayEnd(wEvent, nReference, dwParam, dwUser); break;
-                case 35: bFlashCount(wEvent, nReference, dwParam, dwUser); break;
+                case shapi.EEventCode.E_CHG_ChState: bChState(wEvent, nReference, dwParam, dwUser); break;
+                case shapi.EEventCode.E_CHG_RcvDTMF: bRcvDtmf(wEvent, nReference, dwParam, dwUser); break;
+                case shapi.EEventCode.E_PROC_PlayEnd: bPlayEnd(wEvent, nReference, dwParam, dwUser); break;
+                case shapi.EEventCode.E_CHG_FlashCount: bFlashCount(wEvent, nReference, dwParam, dwUser); break;
             }
         }
         private static void bFlashCount(int wEvent, int nReference, uint dwParam, uint dwUser)

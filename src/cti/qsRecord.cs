@@ -11,21 +11,21 @@ namespace seltetor.cti
                                  "; nReference:" + nReference.ToString() +
                                  "; dwParam:" + dwParam.ToString() +
                                  "; dwUser:" + dwUser.ToString(), EConfigLogLevel.调试1);
-            switch (wEvent)
+            switch ((EEventCode)wEvent)
             {
-                case 24://REC_EVT_CH_STATE = 24,
+                case EEventCode.E_CHG_ChState:
                     bChState(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 12://REC_EVT_RCVDTMF = 12,
+                case EEventCode.E_CHG_RcvDTMF:
                     bRcvDtmf(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 30://REC_EVT_RING_COUNT = 30,
+                case EEventCode.E_CHG_RingCount:
                     bRingCount(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 46://REC_EVT_BARGE_IN = 46,
+                case EEventCode.E_SYS_BargeIn:
                     bBargeIn(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 47://REC_EVT_NO_SOUND = 47,
+                case EEventCode.E_SYS_NoSound:
                     bNoSound(wEvent, nReference, dwParam, dwUser);
                     break;
                 default://不处理
@@ -43,13 +43,13 @@ namespace seltetor.cti
             int dwState1 = (int)((dwParam >> 16) & 0xffff);
 
             CHAll ch = CHAll.ch[nReference];
-            if (dwState == 0)
+            if (dwState == (int)ChState.S_CALL_STANDBY)
             {
                 ch.chstate = ChState.S_CALL_STANDBY;
                 seltetor.common.CShowLog.msg(ch.tostr() + "; 空闲", EConfigLogLevel.调试1);
                 clearChState(nReference);
             }
-            else if (dwState == 0x02)
+            else if (dwState == (int)ChState.S_CALL_RINGING)
             {
                 ch.chstate = ChState.S_CALL_RINGING;
                 ch.flag = EChFlag.CI;
@@ -61,7 +61,7 @@ namespace seltetor.cti
                 QsCti.onaction(nReference);
             }
             //SS1通道：”S_CALL_PICKWAIT_CID”，//等待摘机获取Caller ID
-            else if (dwState == 0x20)
+            else if (dwState == (int)ChState.S_CALL_Ss1InWaitCallerID)
             {
                 ch.chstate = ChState.S_CALL_Ss1InWaitCallerID;
                 if (ch.CalledId.Equals(""))
@@ -76,7 +76,7 @@ namespace seltetor.cti
                 QsCti.onaction(nReference);
                 seltetor.common.CShowLog.msg("通道:" + nReference.ToString() + "; SS1通道：”接收Caller ID”", EConfigLogLevel.调试1);
             }
-            else if (dwState == 0x53)
+            else if (dwState == (int)ChState.S_ISDN_IN_CHK_CALL_IN)
             {
                 if (ch.CalledId.Equals(""))
                 {
@@ -89,7 +89,7 @@ namespace seltetor.cti
                 QsCti.StartFileRecord(nReference);
                 seltetor.common.CShowLog.msg("通道:" + nReference.ToString() + "; 收到ISDN呼入", EConfigLogLevel.调试1);
             }
-            else if (dwState == 0x03)
+            else if (dwState == (int)ChState.S_CALL_TALKING)
             {
                 if (ch.CalledId.Equals(""))
                 {
@@ -102,20 +102,20 @@ namespace seltetor.cti
                 QsCti.StartFileRecord(nReference);
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x07)
+            else if (dwState == (int)ChState.S_CALL_PENDING)
             {
                 ch.chstate = ChState.S_CALL_PENDING;
                 seltetor.common.CShowLog.msg("通道:" + nReference.ToString() + "; 挂线", EConfigLogLevel.调试1);
                 clearChState(nReference);
             }
-            else if (dwState == 0x08)
+            else if (dwState == (int)ChState.S_CALL_OFFLINE)
             {
                 ch.chstate = ChState.S_CALL_OFFLINE;
                 seltetor.common.CShowLog.msg("通道:" + nReference.ToString() + "; 断线", EConfigLogLevel.调试1);
                 clearChState(nReference);
                 ch.chstate = ChState.S_ISDN_OUT_WAIT_NET_RESPONSE;
             }
-            else if (dwState == 0x54)  //ISDN来话，收通知号码
+            else if (dwState == (int)ChState.S_ISDN_IN_RCVING_NO)  //ISDN来话，收通知号码
             {
                 if (ch.CalledId.Equals(""))
                 {
@@ -129,27 +129,27 @@ namespace seltetor.cti
                 ch.chstate = ChState.S_ISDN_IN_RCVING_NO;
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x59)  //正在呼叫处理
+            else if (dwState == (int)ChState.S_ISDN_IN_CALL_PROCEEDING)  //正在呼叫处理
             {
                 ch.chstate = ChState.S_ISDN_IN_CALL_PROCEEDING;
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x51)  //ISDN去话，发送电文
+            else if (dwState == (int)ChState.S_ISDN_OUT_WAIT_NET_RESPONSE)  //ISDN去话，发送电文
             {
                 ch.chstate = ChState.S_ISDN_OUT_WAIT_NET_RESPONSE;
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x56)  //ISDN去话，收通知
+            else if (dwState == (int)ChState.S_ISDN_OUT_WAIT_ALERT)  //ISDN去话，收通知
             {
                 ch.chstate = ChState.S_ISDN_OUT_WAIT_ALERT;
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x57)  //ISDN去话，通话中
+            else if (dwState == (int)ChState.S_ISDN_CALL_BEGIN)  //ISDN去话，通话中
             {
                 ch.chstate = ChState.S_ISDN_CALL_BEGIN;
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x01) //CS_PICKUP
+            else if (dwState == (int)ChState.S_CALL_PICKUPED)
             {
                 ch.chstate = ChState.S_CALL_PICKUPED;
                 if (ch.CalledId.Equals("") && ch.flag == EChFlag.CI)
@@ -164,12 +164,12 @@ namespace seltetor.cti
                 }
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 0x09) //CS_WAIT_REMOTE_PICKUP
+            else if (dwState == (int)ChState.S_CALL_WAIT_REMOTE_PICKUP)
             {
                 ch.chstate = ChState.S_CALL_WAIT_REMOTE_PICKUP;
                 QsCti.onaction(nReference);
             }
-            else if (dwState == 11)
+            else if (dwState == (int)ChState.S_CALL_UNAVAILABLE)
             {
                 ch.chstate = ChState.S_CALL_UNAVAILABLE;
                 QsCti.onaction(nReference);

@@ -27,24 +27,24 @@ namespace seltetor.cti
         #region 处理设备事件
         public static void Event(int wEvent, int nReference, uint dwParam, uint dwUser)
         {
-            switch (wEvent)
+            switch ((EEventCode)wEvent)
             {
-                case 12://模拟底层dtmf接收
+                case EEventCode.E_CHG_RcvDTMF://模拟底层dtmf接收
                     bRcvDtmf(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 15://放音结束
+                case EEventCode.E_PROC_PlayEnd://放音结束
                     bPlayEnd(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 24://通道状态改变
+                case EEventCode.E_CHG_ChState://通道状态改变
                     bChState(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 30://双方振铃标记
+                case EEventCode.E_CHG_RingCount://双方振铃标记
                     bRingCount(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 25: //自动呼出结果
+                case EEventCode.E_PROC_AutoDial: //自动呼出结果
                     bAutoDial(wEvent, nReference, dwParam, dwUser);
                     break;
-                case 46://收号插播
+                case EEventCode.E_SYS_BargeIn://收号插播
                     bBargeIn(wEvent, nReference, dwParam, dwUser);
                     break;
             }
@@ -358,7 +358,7 @@ namespace seltetor.cti
 #endif
             CHAll ch = CHAll.ch[nReference];
 
-            if (wState == 0)
+            if (wState == (int)ChState.S_CALL_STANDBY)
             {
                 ch.chstate = ChState.S_CALL_STANDBY;
                 CShowLog.msg(ch.tostr() + "; 空闲", EConfigLogLevel.调试1);
@@ -369,7 +369,7 @@ namespace seltetor.cti
                     onCallback(EPbxCallbackEvent.idle, ch.linenumber, "", "");
                 }
             }
-            else if (wState == 2)//振铃
+            else if (wState == (int)ChState.S_CALL_RINGING)//振铃
             {
                 CShowLog.msg(ch.tostr() + "; 响铃", EConfigLogLevel.重要3);
                 if (ch.connectCh >= 0)
@@ -487,12 +487,12 @@ namespace seltetor.cti
             {
 
             }
-            else if (wState == 3)//通道通话状态
+            else if (wState == (int)ChState.S_CALL_TALKING)//通道通话状态
             {
                 if (ch.connectCh >= 0)
                 {
                     if (CHAll.ch[ch.connectCh].chstate == ChState.S_CALL_RINGING
-                        || CHAll.ch[ch.connectCh].chstate == 0)
+                        || CHAll.ch[ch.connectCh].chstate == ChState.S_CALL_STANDBY)
                     {
                         //监拨/监听 时候如果振铃会出现此返回
                     }
@@ -528,7 +528,7 @@ namespace seltetor.cti
                     }
                 }
             }
-            else if (wState == 7)//挂线 
+            else if (wState == (int)ChState.S_CALL_PENDING)//挂线 
             {
                 if (onCallback != null)
                 {
@@ -538,7 +538,7 @@ namespace seltetor.cti
 
                 qsPbx.clearChState(nReference);
             }
-            else if (wState == 8) //断线
+            else if (wState == (int)ChState.S_CALL_OFFLINE) //断线
             {
                 CShowLog.msg("通道:" + nReference.ToString() + "; 断线", EConfigLogLevel.调试1);
                 if (onCallback != null)
@@ -547,32 +547,32 @@ namespace seltetor.cti
                 }
                 qsPbx.clearChState(nReference);
             }
-            else if (wState == 84) //数字中继
+            else if (wState == (int)ChState.S_ISDN_IN_RCVING_NO) //数字中继
             {
                 ch.chstate = ChState.S_ISDN_IN_RCVING_NO;
                 QsCti.onaction(nReference);
             }
-            else if (wState == 89) //数字中继
+            else if (wState == (int)ChState.S_ISDN_IN_CALL_PROCEEDING) //数字中继
             {
                 ch.chstate = ChState.S_ISDN_IN_CALL_PROCEEDING;
                 QsCti.onaction(nReference);
             }
-            else if (wState == 81) //数字中继
+            else if (wState == (int)ChState.S_ISDN_OUT_WAIT_NET_RESPONSE) //数字中继
             {
                 ch.chstate = ChState.S_ISDN_OUT_WAIT_NET_RESPONSE;
                 QsCti.onaction(nReference);
             }
-            else if (wState == 86) //数字中继
+            else if (wState == (int)ChState.S_ISDN_OUT_WAIT_ALERT) //数字中继
             {
                 ch.chstate = ChState.S_ISDN_OUT_WAIT_ALERT;
                 QsCti.onaction(nReference);
             }
-            else if (wState == 87) //数字中继
+            else if (wState == (int)ChState.S_ISDN_CALL_BEGIN) //数字中继
             {
                 ch.chstate = ChState.S_ISDN_CALL_BEGIN;
                 QsCti.onaction(nReference);
             }
-            else if (wState == 1) //预摘机
+            else if (wState == (int)ChState.S_CALL_PICKUPED) //预摘机
             {
                 ch.chstate = ChState.S_CALL_PICKUPED;
                 if (onCallback != null)
@@ -581,12 +581,12 @@ namespace seltetor.cti
                 }
                 QsCti.onaction(nReference);
             }
-            else if (wState == 9)//起拨号音
+            else if (wState == (int)ChState.S_CALL_WAIT_REMOTE_PICKUP)//起拨号音
             {
                 ch.chstate = ChState.S_CALL_WAIT_REMOTE_PICKUP;
                 QsCti.onaction(nReference);
             }
-            else if (wState == 11)
+            else if (wState == (int)ChState.S_CALL_UNAVAILABLE)
             {
                 ch.chstate = ChState.S_CALL_UNAVAILABLE;
                 QsCti.onaction(nReference);
