@@ -611,10 +611,10 @@ namespace seltetor {
                     // single quotes doubled, so a quote stays inside a SQL string literal.
                     // Example: 12'3 becomes 12''3.
                     string sql = cug.Ecjxyxsql.Replace("[tel]", phone.Replace("'", "''"));
-                    object r = seltetor.cti.qsDB.query(sql);
+                    object[] r = seltetor.cti.qsDB.query(sql);
                     if (r != null)
                     {
-                        string s = ((object[])r)[0].ToString().Trim();
+                        string s = r[0].ToString().Trim();
                         if (s.Length > 0)
                         {
                             // The trimmed query result is compared with each member's extension.

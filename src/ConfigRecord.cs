@@ -140,8 +140,7 @@ namespace seltetor
         /// </summary>
         public void chSort()
         {
-            IComparer cchsort = new cchsort();
-            RecordChList.Sort(cchsort);
+            RecordChList.Sort(new cchsort());
         }
         private class cchsort : IComparer
         {

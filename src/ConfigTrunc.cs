@@ -79,16 +79,14 @@ namespace seltetor
         /// </summary>
         public void chSort()
         {
-            IComparer cschsort = new cchsort();
-            TruncChList.Sort(cschsort);
+            TruncChList.Sort(new cchsort());
         }
         /// <summary>
         /// 外呼权限排序 长度 大于 分机权限 大于 通用权限
         /// </summary>
         public void outSort()
         {
-            IComparer outsort = new coutsort();
-            OutRouteList.Sort(outsort);
+            OutRouteList.Sort(new coutsort());
         }
         private class cchsort : IComparer
         {

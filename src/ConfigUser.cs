@@ -19,8 +19,7 @@ namespace seltetor
         /// </summary>
         public void chSort()
         {
-            IComparer cchsort = new cchsort();
-            UserChList.Sort(cchsort);
+            UserChList.Sort(new cchsort());
         }
         private class cchsort : IComparer
         {

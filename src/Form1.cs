@@ -94,8 +94,7 @@ namespace seltetor
                     else
                         listView1.Items[i].SubItems[2].Text = CHAll.toCn(CHAll.ch[i].chstate);
                     listView1.Items[i].SubItems[5].Text = CHAll.ch[i].DTMF + "/" + CHAll.ch[i].CalledId;
-                    int vol = QsCti.GetVoltage(i);
-                    listView1.Items[i].SubItems[3].Text = vol.ToString();
+                    listView1.Items[i].SubItems[3].Text = QsCti.GetVoltage(i).ToString();
                     listView1.Items[i].SubItems[4].Text = CHAll.ch[i].flag.ToString();
                     listView1.Items[i].SubItems[6].Text = CHAll.ch[i].timelen.ToString();
                     listView1.Items[i].SubItems[7].Text = CHAll.ch[i].user;
@@ -202,8 +201,7 @@ namespace seltetor
         {
             if (listView1.SelectedItems.Count > 0)
             {
-                int index = listView1.SelectedItems[0].Index;
-                return index;
+                return listView1.SelectedItems[0].Index;
             }
             else
                 return -1;

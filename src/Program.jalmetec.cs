@@ -32,8 +32,7 @@ namespace seltetor
         [STAThread]
         static void Main()
         {
-            bool flag = false;
-            IntPtr hmutex = CreateMutex(null, flag, "ExampleCoSanhuid7301");
+            IntPtr hmutex = CreateMutex(null, false, "ExampleCoSanhuid7301");
             if (Marshal.GetLastWin32Error() == ERROR_ALREADY_EXISTS)
             {
                 MessageBox.Show("本程序只允许允许一个");

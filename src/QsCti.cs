@@ -228,7 +228,6 @@ namespace seltetor
                     QsTimer timer = (QsTimer)timerlist[i];
                     if (timer.chindx.Equals(chindex) && timer.timeType.Equals(timeType))
                     {
-                        timer = null;
                         timerlist.RemoveAt(i);
                         return;
                     }
@@ -250,7 +249,6 @@ namespace seltetor
                     QsTimer timer = (QsTimer)timerlist[i];
                     if (timer.chindx.Equals(chindex))
                     {
-                        timer = null;
                         timerlist.RemoveAt(i);
                     }
                 }
@@ -423,7 +421,7 @@ namespace seltetor
             // for refresh.
             if (ch.chstate == ChState.S_SQS_TEMP)
             {
-                ch.chstate = (shapi.ChState)Enum.ToObject(typeof(shapi.ChState), SsmApi.SsmGetChState(ch.chindex));
+                ch.chstate = (ChState)SsmApi.SsmGetChState(ch.chindex);
                 onaction(ch.chindex);
             }
         }
@@ -436,146 +434,146 @@ namespace seltetor
         public string EventCodeStr(ushort f)
         {
             // Used only for log text. Unknown codes give an empty string.
-            switch ((int)f)
+            switch ((EEventCode)f)
             {
-                case (short)EEventCode.E_PROC_Recognize:
+                case EEventCode.E_PROC_Recognize:
                     return "E_PROC_Recognize Y 语音识别结束";
-                case (short)EEventCode.E_CHG_ISDNStatus:
+                case EEventCode.E_CHG_ISDNStatus:
                     return "E_CHG_ISDNStatus — ISDN：ISDN协议的LAPD层状态发生变化";
-                case (short)EEventCode.E_RCV_Ss7Msu:
+                case EEventCode.E_RCV_Ss7Msu:
                     return "E_RCV_Ss7Msu — SS7：从SS7服务器收到新的消息（MSU）";
-                case (short)EEventCode.E_CHG_Mtp3State:
+                case EEventCode.E_CHG_Mtp3State:
                     return "E_CHG_Mtp3State — SS7：SS7服务器Mtp3层的状态发生变化，通常用于指示到某个DPC的路由是否可用";
-                case (short)EEventCode.NULL_Reserved:
+                case EEventCode.NULL_Reserved:
                     return " 保留";
-                case (short)EEventCode.E_CHG_FaxPages:
+                case EEventCode.E_CHG_FaxPages:
                     return "E_CHG_FaxPages Y 传真通道：驱动程序完成一页传真的接收或发送";
-                case (short)EEventCode.E_PROC_FaxEnd:
+                case EEventCode.E_PROC_FaxEnd:
                     return "E_PROC_FaxEnd Y 传真通道：驱动程序完成传真的发送或接收任务";
-                case (short)EEventCode.E_CHG_PcmLinkStatus:
+                case EEventCode.E_CHG_PcmLinkStatus:
                     return "E_CHG_PcmLinkStatus Y 数字中继线的同步状态发生变化";
-                case (short)EEventCode.E_CHG_LineVoltage:
+                case EEventCode.E_CHG_LineVoltage:
                     return "E_CHG_LineVoltage — 模拟电话线路上的电压发生变化";
-                case (short)EEventCode.E_RCV_CAS:
+                case EEventCode.E_RCV_CAS:
                     return "E_RCV_CAS — SS1通道：对端交换机的ABCD信令码发生变化";
-                case (short)EEventCode.E_RCV_R2:
+                case EEventCode.E_RCV_R2:
                     return "E_RCV_R2 — SS1通道：收到对端交换机的R2信号";
-                case (short)EEventCode.E_PROC_WaitDTMF:
+                case EEventCode.E_PROC_WaitDTMF:
                     return "E_PROC_WaitDTMF Y WaitDTMF任务完成，任务通过函数SsmSetWaitDtmf、SsmSetWaitDtmfEx或SsmSetWaitDtmfExA提交";
-                case (short)EEventCode.E_CHG_RcvDTMF:
+                case EEventCode.E_CHG_RcvDTMF:
                     return "E_CHG_RcvDTMF Y DTMF检测器：收到一个DTMF字符";
-                case (short)EEventCode.E_PROC_SendDTMF:
+                case EEventCode.E_PROC_SendDTMF:
                     return "E_PROC_SendDTMF Y DTMF发生器：发送DTMF的任务完成，发送DTMF任务由函数SsmTxDtmf启动";
-                case (short)EEventCode.E_PROC_SendFlash:
+                case EEventCode.E_PROC_SendFlash:
                     return "E_PROC_SendFlash Y 发送闪断信号的任务完成";
-                case (short)EEventCode.E_PROC_PlayEnd:
+                case EEventCode.E_PROC_PlayEnd:
                     return "E_PROC_PlayEnd Y 放音操作：放音任务结束。放音任务可以由下列函数之一启动:";
-                case (short)EEventCode.E_PROC_PlayFile:
+                case EEventCode.E_PROC_PlayFile:
                     return "E_PROC_PlayFile — 放音操作：文件放音进程指示";
-                case (short)EEventCode.E_PROC_PlayFileList:
+                case EEventCode.E_PROC_PlayFileList:
                     return "E_PROC_PlayFileList — 放音操作：驱动程序完成文件序列中一个文件的播放";
-                case (short)EEventCode.E_PROC_PlayMem:
+                case EEventCode.E_PROC_PlayMem:
                     return "E_PROC_PlayMem — 放音操作：单个内存播放任务的进展指示";
-                case (short)EEventCode.E_PROC_RecordEnd:
+                case EEventCode.E_PROC_RecordEnd:
                     return "E_PROC_RecordEnd Y 录音操作：录音任务终止";
-                case (short)EEventCode.E_PROC_RecordFile:
+                case EEventCode.E_PROC_RecordFile:
                     return "E_PROC_RecordFile — 录音操作：文件录音任务的进展指示";
-                case (short)EEventCode.E_PROC_RecordMem:
+                case EEventCode.E_PROC_RecordMem:
                     return "E_PROC_RecordMem — 录音操作：内存录音任务的进展指示";
-                case (short)EEventCode.E_PROC_SendFSK:
+                case EEventCode.E_PROC_SendFSK:
                     return "E_PROC_SendFSK Y FSK数据发送器完成全部数据的发送";
-                case (short)EEventCode.E_PROC_RcvFSK:
+                case EEventCode.E_PROC_RcvFSK:
                     return "E_PROC_RcvFSK Y RcvFSK任务结束";
-                case (short)EEventCode.E_CHG_ChState:
+                case EEventCode.E_CHG_ChState:
                     return "E_CHG_ChState Y 状态机：通道状态发生变化";
-                case (short)EEventCode.E_PROC_AutoDial:
+                case EEventCode.E_PROC_AutoDial:
                     return "E_PROC_AutoDial Y 状态机：AutoDial任务有进展";
-                case (short)EEventCode.E_CHG_RemoteChBlock:
+                case EEventCode.E_CHG_RemoteChBlock:
                     return "E_CHG_RemoteChBlock — TUP/ISUP通道：闭塞对端通道的操作完成";
-                case (short)EEventCode.E_CHG_RemotePCMBlock:
+                case EEventCode.E_CHG_RemotePCMBlock:
                     return "E_CHG_RemotePCMBlock — TUP/ISUP通道：闭塞对端PCM的操作完成";
-                case (short)EEventCode.E_SYS_ActualPickup:
+                case EEventCode.E_SYS_ActualPickup:
                     return "E_SYS_ActualPickup — 模拟中继线通道：摘机命令执行完毕";
-                case (short)EEventCode.E_CHG_RingFlag:
+                case EEventCode.E_CHG_RingFlag:
                     return "E_CHG_RingFlag — 模拟中继线通道/模拟电话线录音通道：铃流信号的电平发生变化";
-                case (short)EEventCode.E_CHG_RingCount:
+                case EEventCode.E_CHG_RingCount:
                     return "E_CHG_RingCount Y 模拟中继线通道：铃流信号检测器中信号周期的计数器发生变化";
-                case (short)EEventCode.E_CHG_CIDExBuf:
+                case EEventCode.E_CHG_CIDExBuf:
                     return "E_CHG_CIDExBuf Y FSK和DTMF的主叫号码信息扩展缓冲区：主叫号码扩展缓冲区的长度发生变化";
-                case (short)EEventCode.E_CHG_RxPhoNumBuf:
+                case EEventCode.E_CHG_RxPhoNumBuf:
                     return "E_CHG_RxPhoNumBuf Y DTMF检测器：收到新的被叫号码";
-                case (short)EEventCode.E_CHG_PolarRvrsCount:
+                case EEventCode.E_CHG_PolarRvrsCount:
                     return "E_CHG_PolarRvrsCount — 模拟中继线通道：在线路上检测到一次极性反转";
-                case (short)EEventCode.E_SYS_RemotePickup:
+                case EEventCode.E_SYS_RemotePickup:
                     return "E_SYS_RemotePickup — 模拟中继线通道：增强的远端摘机检测器检测到被叫用户摘机";
-                case (short)EEventCode.E_CHG_FlashCount:
+                case EEventCode.E_CHG_FlashCount:
                     return "E_CHG_FlashCount Y 坐席通道或者录音通道：在电话机上检测到一次闪断操作";
-                case (short)EEventCode.E_CHG_HookState:
+                case EEventCode.E_CHG_HookState:
                     return "E_CHG_HookState Y 坐席通道：话机上检测到摘机或挂机动作";
-                case (short)EEventCode.E_CHG_ToneAnalyze:
+                case EEventCode.E_CHG_ToneAnalyze:
                     return "E_CHG_ToneAnalyze Y 信号音检测器：分析结果发生变化";
-                case (short)EEventCode.E_OverallEnergy:
+                case EEventCode.E_OverallEnergy:
                     return "E_OverallEnergy — 信号音检测器：线路上的全频能量发生变化";
-                case (short)EEventCode.E_CHG_OvrlEnrgLevel:
+                case EEventCode.E_CHG_OvrlEnrgLevel:
                     return "E_CHG_OvrlEnrgLevel Y 信号音检测器：全频能量标识输出事件，由OvrlEnrgEventOut配置项决定是否输出";
-                case (short)EEventCode.E_CHG_BusyTone:
+                case EEventCode.E_CHG_BusyTone:
                     return "E_CHG_BusyTone Y 信号音检测器：呼叫进程音检测器检测到的忙音周期的个数发生变化";
-                case (short)EEventCode.E_CHG_BusyToneEx:
+                case EEventCode.E_CHG_BusyToneEx:
                     return "E_CHG_BusyToneEx — 信号音检测器：采用背靠背忙音检测算法检测到的忙音信号";
-                case (short)EEventCode.E_CHG_VocFxFlag:
+                case EEventCode.E_CHG_VocFxFlag:
                     return "E_CHG_VocFxFlag Y 信号音检测器：单音频信号音的电平发生变化，通常用于传真信号音的检测";
-                case (short)EEventCode.E_CHG_ToneValue:
+                case EEventCode.E_CHG_ToneValue:
                     return "E_CHG_ToneValue — 信号音检测器：信号音的电平发生变化";
-                case (short)EEventCode.E_CHG_RingEchoToneTime:
+                case EEventCode.E_CHG_RingEchoToneTime:
                     return "E_CHG_RingEchoToneTime — 信号音检测器：回铃音计数器的值发生变化";
-                case (short)EEventCode.E_CHG_PeakFrq:
+                case EEventCode.E_CHG_PeakFrq:
                     return "E_CHG_PeakFrq — 信号音检测器：峰值频率发生变化";
-                case (short)EEventCode.E_SYS_BargeIn:
+                case EEventCode.E_SYS_BargeIn:
                     return "E_SYS_BargeIn Y Barge In检测器：检测结果发生变化";
-                case (short)EEventCode.E_SYS_NoSound:
+                case EEventCode.E_SYS_NoSound:
                     return "E_SYS_NoSound Y 信号音检测器：线路上保持静默";
-                case (short)EEventCode.E_SYS_TIMEOUT:
+                case EEventCode.E_SYS_TIMEOUT:
                     return "E_SYS_TIMEOUT Y 全局定时器：由函数SsmStartTimer启动的定时器发生溢出";
-                case (short)EEventCode.E_CHG_SpyState:
+                case EEventCode.E_CHG_SpyState:
                     return "E_CHG_SpyState — DTP系列：监控电路的状态发生变化";
-                case (short)EEventCode.NULL_Reserved_2:
+                case EEventCode.NULL_Reserved_2:
                     return " 保留";
-                case (short)EEventCode.E_CHG_CICRxPhoNumBuf:
+                case EEventCode.E_CHG_CICRxPhoNumBuf:
                     return "E_CHG_CICRxPhoNumBuf — SS7虚电路：收到新的被叫号码";
-                case (short)EEventCode.E_CHG_CICState:
+                case EEventCode.E_CHG_CICState:
                     return "E_CHG_CICState — SS7虚电路：电路状态发生变化";
-                case (short)EEventCode.E_PROC_CICAutoDial:
+                case EEventCode.E_PROC_CICAutoDial:
                     return "E_PROC_CICAutoDial — SS7虚电路：ShgAutoDial任务有进展";
-                case (short)EEventCode.E_RCV_Ss7IsupUtuinf:
+                case EEventCode.E_RCV_Ss7IsupUtuinf:
                     return "E_RCV_Ss7IsupUtuinf — SS7：收到USR消息事件";
-                case (short)EEventCode.E_CHG_Mtp2Status:
+                case EEventCode.E_CHG_Mtp2Status:
                     return "E_CHG_Mtp2Status Y SS7信令链路：信令链路的状态发生变化";
-                case (short)EEventCode.E_RCV_DSTDChannel:
+                case EEventCode.E_RCV_DSTDChannel:
                     return "E_RCV_DSTDChannel Y DST系列：D通道事件";
-                case (short)EEventCode.E_RCV_Ss7SpyMsu:
+                case EEventCode.E_RCV_Ss7SpyMsu:
                     return "E_RCV_Ss7SpyMsu — SS7：从SS7服务器收到新的监控消息（MSU）";
-                case (short)EEventCode.E_CHG_ToneDetector:
+                case EEventCode.E_CHG_ToneDetector:
                     return "E_CHG_ToneDetector Y 信号音检测器：新检测模式结果输出事件";
-                case (short)EEventCode.E_CHG_ToneDetectorItem:
+                case EEventCode.E_CHG_ToneDetectorItem:
                     return "E_CHG_ToneDetectorItem — 信号音检测器：新检测模式信号音周期计数事件";
-                case (short)EEventCode.E_PROC_FaxDcnTag:
+                case EEventCode.E_PROC_FaxDcnTag:
                     return "E_PROC_FaxDcnTag Y 传真通道：传真接收成功结束时，判断对方传真是否强制停止过";
-                case (short)EEventCode.E_CHG_AMD:
+                case EEventCode.E_CHG_AMD:
                     return "E_CHG_AMD Y 信号音检测器，分析是否有真人摘机";
-                case (short)EEventCode.E_RCV_Ss7IsupCpg:
+                case EEventCode.E_RCV_Ss7IsupCpg:
                     return "E_RCV_Ss7IsupCpg — SS7：收到CPG消息事件";
-                case (short)EEventCode.E_CHG_CbChStatus:
+                case EEventCode.E_CHG_CbChStatus:
                     return "E_CHG_CbChStatus — 大容量坐席：监控板卡通道与大容量坐席模块连接状态发生的变化";
-                case (short)EEventCode.E_REFER_Status:
+                case EEventCode.E_REFER_Status:
                     return
                         "E_REFER_Status — SsmIpInitiateTransfer呼转后的状态";
-                case (short)EEventCode.E_CHG_SpyHangupInfo:
+                case EEventCode.E_CHG_SpyHangupInfo:
                     return "E_CHG_SpyHangupInfo — DTP系列：监控电路收到挂机事件";
-                case (short)EEventCode.E_CHG_CallBackRingCount:
+                case EEventCode.E_CHG_CallBackRingCount:
                     return "E_CHG_CallBackRingCount Y 模拟中继线通道：回呼铃流信号检测器中信号周期的计数器发生变化";
-                case (short)EEventCode.E_CHG_RcvMF:
+                case EEventCode.E_CHG_RcvMF:
                     return "E_CHG_RcvMF — ATP系列：收到新的MF字符";
-                case (short)EEventCode.E_CHG_Pcm32LineState:
+                case EEventCode.E_CHG_Pcm32LineState:
                     return "E_CHG_Pcm32LineState Y PCM1280E：PCM32通道的同步状态值或信号状态值变化";
                 default:
                     return "";
@@ -599,8 +597,8 @@ namespace seltetor
                 CHAll.ch[i].chstate = ChState.S_CALL_OFFLINE;
                 try
                 {
-                    CHAll.ch[i].chtype = (EChType)Enum.ToObject(typeof(EChType), a);
-                    CHAll.ch[i].chstate = (ChState)Enum.ToObject(typeof(ChState), SsmApi.SsmGetChState(i));
+                    CHAll.ch[i].chtype = (EChType)a;
+                    CHAll.ch[i].chstate = (ChState)SsmApi.SsmGetChState(i);
                 }
                 catch
                 {
@@ -745,8 +743,7 @@ namespace seltetor
         /// <returns></returns>
         public static int GetVoltage(int chindex)
         {
-            int ires = SsmApi.SsmGetLineVoltage(chindex);
-            return ires;
+            return SsmApi.SsmGetLineVoltage(chindex);
         }
 
         /// <summary>
@@ -981,10 +978,7 @@ namespace seltetor
             // The message is read into a 200-character buffer.
             StringBuilder sb = new StringBuilder(200);
             SsmApi.SsmGetLastErrMsg(sb);
-            string s = sb.ToString();
-            sb.Length = 0;
-            sb = null;
-            return s;
+            return sb.ToString();
         }
         /// <summary>
         /// 获取呼出状态

@@ -554,7 +554,7 @@ namespace seltetor.cti
                             }
                         }
                         else
-                           ch.chstate = (shapi.ChState)Enum.ToObject(typeof(shapi.ChState), shapi.SsmApi.SsmGetChState(ch.chindex));
+                           ch.chstate = (shapi.ChState)shapi.SsmApi.SsmGetChState(ch.chindex);
                     }
                     else
                         ch.chstate = shapi.ChState.S_CALL_STANDBY;   // 话机控制: the phone is on hook, the line is idle again

@@ -101,7 +101,7 @@ namespace seltetor.cti
             if (通话时限 < 0) 通话时限 = 0;
             return this.响铃时间.ToString("yyyy-MM-dd,HH:mm:ss") + "," + 响铃时间.ToString() + "," + 通话时限.ToString() + "," +
                 主叫号码 + "," + 主叫通道号.ToString() + "," + 被叫号码 + "," + 被叫通道号.ToString() + "," +
-                flag.ToString() + "," + flag1 +",".ToString()+
+                flag.ToString() + "," + flag1 + "," +
                 落地码 + "," + 中继组 + "," + 座席组;
         }
 
@@ -158,7 +158,6 @@ namespace seltetor.cti
             if (client.Active == false)
             {
                 client.close();
-                client = null;
                 client = new qs.net.AsyncSocketClient();
                 client.Address = Program.config.BIp;
                 client.Port = Program.config.BPort;

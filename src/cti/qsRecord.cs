@@ -40,7 +40,6 @@ namespace seltetor.cti
         static void bChState(int wEvent, int nReference, uint dwParam, uint dwUser)
         {
             int dwState = (int)(dwParam & 0xffff);
-            int dwState1 = (int)((dwParam >> 16) & 0xffff);
 
             CHAll ch = CHAll.ch[nReference];
             if (dwState == (int)ChState.S_CALL_STANDBY)

@@ -71,8 +71,7 @@ namespace seltetor.cti
                 }
                 else
                 {
-                    int i = OutCode.Length;
-                    if (i.Equals(1) && "-1,1,2,3,4,5,6,7,8,9,0".IndexOf(OutCode) > 0)
+                    if (OutCode.Length == 1 && "-1,1,2,3,4,5,6,7,8,9,0".IndexOf(OutCode) > 0)
                     {
                         ConfigUserCh cfgUserCh = ConfigUserCh.getUserCh(chindex);
                         if (cfgUserCh != null)
@@ -173,8 +172,7 @@ namespace seltetor.cti
                 }
                 else
                 {
-                    int i = OutCode.Length;
-                    if (i.Equals(1) && "-1,1,2,3,4,5,6,7,8,9,0".IndexOf(OutCode) > 0)
+                    if (OutCode.Length == 1 && "-1,1,2,3,4,5,6,7,8,9,0".IndexOf(OutCode) > 0)
                     {
                         ConfigUserCh cfgUserCh = ConfigUserCh.getUserCh(tsindex);
                         if (cfgUserCh != null)
@@ -240,7 +238,6 @@ namespace seltetor.cti
         private static void bRcvDtmf(int wEvent, int nReference, uint dwParam, uint dwUser)
         {
             int dtmf = unchecked((int)(dwParam & 0xffff)); if (dtmf < 0) dtmf += 0x10000;
-            int downplay = unchecked((int)(dwParam >> 16)); if (downplay < 0) downplay += 0x10000;
 
             CHAll ch = CHAll.ch[nReference];
             String s = ((char)dtmf).ToString();
@@ -254,7 +251,6 @@ namespace seltetor.cti
         {
             CHAll ch = CHAll.ch[nReference];
             ch.BargeInNum++;
-            long printinfo = Fun.DateTimeToUTC(System.DateTime.Now) - Fun.DateTimeToUTC(CHAll.ch[nReference].ringTime);
         }
         #endregion
 
@@ -309,7 +305,7 @@ namespace seltetor.cti
             }
 
             long ringseconds = Fun.DateTimeToUTC(System.DateTime.Now) - Fun.DateTimeToUTC(ch.ringTime);
-            if (ringseconds > (long)(Program.config.RingSecond))
+            if (ringseconds > Program.config.RingSecond)
             {
                 if (ch.connectCh >= 0)
                 {
@@ -348,14 +344,7 @@ namespace seltetor.cti
         #region PM2_CH_STATE 通道状态发生变更
         private static void bChState(int wEvent, int nReference, uint dwParam, uint dwUser)
         {
-#if __MonoCS__
-            ulong tmpParam = dwParam;
-            int wState = unchecked((int)(tmpParam & 0xffff)); if (wState < 0) wState += 0x10000;
-            int wReason = unchecked((int)(tmpParam >> 16)); if (wReason < 0) wReason += 0x10000;
-#else
             int wState = unchecked((int)(dwParam & 0xffff)); if (wState < 0) wState += 0x10000;
-            int wReason = unchecked((int)(dwParam >> 16)); if (wReason < 0) wReason += 0x10000;
-#endif
             CHAll ch = CHAll.ch[nReference];
 
             if (wState == (int)ChState.S_CALL_STANDBY)

@@ -62,7 +62,7 @@ namespace seltetor.set
                 code = code + "    atprint(\"\")" + ern;
                 this.tbcode.Text = code;
             }
-            this.RichHighlight((RichTextBox) this.tbcode, 0, true);
+            this.RichHighlight(this.tbcode, 0, true);
         }
         public string filename;
 
