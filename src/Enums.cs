@@ -1,4 +1,4 @@
-// The enums and the callback type that the program's files use, with the values their callers imply.
+// The enums and the callback type that the program's files use.
 namespace seltetor
 {
     /// <summary>Log levels; a message is logged when its level is at least the configured one.</summary>

@@ -27,7 +27,7 @@ namespace seltetor.tests
         }
 
         /// <summary>
-        /// The calls issue's setup: seats 0-3 with extensions 200-203 (Record and Showtel on), trunks
+        /// The call tests' setup: seats 0-3 with extensions 200-203 (Record and Showtel on), trunks
         /// 4-5 in trunk group 1, recording line 6 (600); out route 9 to group 1, direct, 5 digits;
         /// user group 8000 with 202 and 203 (轮转); in-route 88001234 to 8000; RingSecond 30.
         /// </summary>

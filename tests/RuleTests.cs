@@ -5,7 +5,7 @@ using Xunit;
 
 namespace seltetor.tests
 {
-    /// <summary>The routing, group and timer rules that the call jobs rest on.</summary>
+    /// <summary>The routing, group and timer rules that calls rest on.</summary>
     public class RuleTests : IDisposable
     {
         private readonly Form1 form;

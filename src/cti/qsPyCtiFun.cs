@@ -7,8 +7,8 @@ using seltetor.common;
 namespace seltetor.cti
 {
     /// <summary>
-    /// The functions a flow calls, each through the program's own calls; funPlay plays the
-    /// program's prompts from voice\ beside the program.
+    /// The functions a flow calls; funPlay plays the program's prompts from voice\ beside the
+    /// program.
     /// </summary>
     public class qsPyCtiFun
     {
