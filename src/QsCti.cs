@@ -17,7 +17,7 @@ namespace seltetor
         /// <summary>
         /// 最大有效通道数量
         /// </summary>
-        public int GetMaxCh = 0;
+        public int MaxCh = 0;
         /// <summary>
         /// 最大板卡数量
         /// </summary>
@@ -61,17 +61,17 @@ namespace seltetor
             }
             MaxUsableBoard = SsmApi.SsmGetMaxUsableBoard();
             MaxCfgBoard = SsmApi.SsmGetMaxCfgBoard();
-            GetMaxCh = SsmApi.SsmGetMaxCh();
+            MaxCh = SsmApi.SsmGetMaxCh();
             SsmApi.LoadHZK();
             SsmApi.SetTTSDelay(0);
             // The channel array and chnum must exist before UpdateChList fills them and before the
             // event callback is registered, because pcab indexes CHAll.ch.
-            CHAll.ch = new CHAll[GetMaxCh];
-            for (int i = 0; i < GetMaxCh; i++)
+            CHAll.ch = new CHAll[MaxCh];
+            for (int i = 0; i < MaxCh; i++)
             {
                 CHAll.ch[i] = new CHAll();
             }
-            CHAll.chnum = GetMaxCh;
+            CHAll.chnum = MaxCh;
             UpdateChList();
             CHAll.updateConfig();
             EventSet.dwWorkMode = 2;
@@ -587,7 +587,7 @@ namespace seltetor
             usertempindex = 0;
             trunctempindex = 0;
             recordtempindex = 0;
-            for (int i = 0; i < GetMaxCh; i++)
+            for (int i = 0; i < MaxCh; i++)
             {
                 SsmApi.SsmSetRecMixer(i, 1, 1);
                 int a = SsmApi.SsmGetChType(i);
