@@ -267,7 +267,7 @@ namespace seltetor
                 {
                     System.Collections.ArrayList al = (System.Collections.ArrayList)cec2.value;
                     object o = al[index];
-                    fdialog fd = new fdialog(); ;
+                    fdialog fd = new fdialog();
                     fd.buildControl(o);
                     fd.ShowDialog();
                     lb.Items[index] = o.ToString();

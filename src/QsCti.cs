@@ -270,9 +270,7 @@ namespace seltetor
                     // StartCti, where start + interval is strictly below now. Armed at 100 with
                     // interval 5, it fires on the first tick after 105, so the real delay is
                     // between the interval and the interval plus one tick.
-                    double a = timer.time + timer.interval;
-                    double b = Fun.DateTimeToUTC(DateTime.Now);
-                    if (a < b)
+                    if (timer.time + timer.interval < Fun.DateTimeToUTC(DateTime.Now))
                     {
                         // Entries are one-shot: the fired entry itself is removed before its
                         // handler runs, including entries for unknown types or out-of-range

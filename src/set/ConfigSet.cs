@@ -346,9 +346,7 @@ namespace seltetor.set
         {
             for(int j=0;j<arrlist.Count;j++)
             {
-                Type t = arrlist[j].GetType();
-                string s = (string)t.InvokeMember("ToString",BindingFlags.Public|BindingFlags.Instance | BindingFlags.InvokeMethod, null,arrlist[j],null);
-                lb.Items.Add(s);
+                lb.Items.Add(arrlist[j].ToString());
             }
             // An empty list leaves SelectedIndex at -1, meaning no selection.
             lb.SelectedIndex=lb.Items.Count-1;
