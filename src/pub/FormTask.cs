@@ -108,7 +108,7 @@ namespace seltetor.pub
             qsTask.taskList.Clear();
             foreach (string tel in tels)
             {
-                qsTask.taskList.Add(new cTaskTel { tel = tel.Trim(), scriptname = cbflow.Text });
+                qsTask.taskList.Add(new cTaskTel { tel = tel, scriptname = cbflow.Text });
             }
             qsTask.outcode = tboutcode.Text.Trim();
             if (!qsTask.ThreadRunFlag) qsTask.init();
